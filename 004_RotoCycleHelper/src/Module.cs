@@ -1,0 +1,24 @@
+using System.Windows;
+
+namespace RotoCycle.Helper
+{
+    public static class Module
+    {
+        public static int i;
+        public static int j;
+        public static decimal k;
+        public static int[] action = new[] { 0, 0, 0, 0, 0 };
+        public static int[] startpos = new[] { 0, 0, 0, 0, 0 };
+        public static long[] tcurrent = new long[] { 0, 0, 0, 0, 0 };
+        /// <summary>
+        /// Values are seconds: 28800 is 8 hours, 43200 is 12, 86400 is 24 and 432000 is 5 days.
+        /// Index 0 holds zero.
+        /// </summary>
+        public static long[] periodset = new long[] { 0, 28800, 43200, 86400, 432000 };
+        /// <summary>
+        /// This holds four labels against five periods, so label n-1 matches periodset[n].
+        /// </summary>
+        public static string[] ArmCycleSummaryDescription = new string[] {"8 hrs",
+          "12 hrs", "24 hrs", "5 days"};
+    }
+}

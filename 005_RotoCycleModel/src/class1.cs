@@ -1,0 +1,9 @@
+namespace RotoCycle.Model
+{
+    /// <summary>
+    /// Empty class.
+    /// </summary>
+    public class Class1
+    {
+    }
+}
