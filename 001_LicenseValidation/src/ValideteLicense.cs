@@ -148,7 +148,7 @@ namespace LicenseValidation
 
     public class ValidateLicense
     {
-        public static DataTable Activate_License(out bool bIsValidLicFile, out bool bIsLicenseFileFound, out bool bIsMultipleLicenseFileFound)
+        public static DataTable Activate_License(ref bool bIsValidLicFile, ref bool bIsLicenseFileFound, ref bool bIsMultipleLicenseFileFound)
         {
             DataTable dataTable;
             bIsValidLicFile = false;

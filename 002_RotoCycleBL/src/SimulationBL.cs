@@ -91,7 +91,7 @@ namespace RotoCycle.BL
 
              if (dh.ACSL.SM == null)
             {
-                dh.ACSL.SM = new SimulationDetails();}
+                dh.ACSL.SM = new RotoCycle.Model.SimulationDetails();}
 
             if (dh.ACSL.SM.SDGL == null)
             {

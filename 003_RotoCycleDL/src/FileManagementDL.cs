@@ -55,7 +55,7 @@ namespace RotoCycle.DL
                     ArmCycleSettingsList _acsl = new ArmCycleSettingsList();
                     _mt = _dh.MT;
                     _acsl = _dh.ACSL;
-                    // This is a fixed scratch buffer, and only the first temp - 2 bytes reach the
+                    // This is a fixed scratch buffer, and only the first temp bytes reach the
                     // file. The layout is 54 header bytes, plus 4 arms of 70 bytes (334), plus 4
                     // for the period (338), plus 4 cycle counts of 4 bytes (354), plus 4 x 18
                     // station values of 4 bytes (642). After that come 4 x 18 x 4 = 288 bytes for
@@ -63,9 +63,8 @@ namespace RotoCycle.DL
                     // total makes Array.Copy throw.
                     byte[] buf2, buf1 = new byte[200000];
                     byte[] sB = new byte[4];
-                    // The identifier goes in the first 4 bytes. Its UTF-8 form must be 4 bytes or
-                    // fewer, or the copy throws.
-                    byte[] expB = Encoding.UTF8.GetBytes(Convert.ToString(_dh.Identify));
+                    // The identifier of the layout written here, "2.0", goes in the first 4 bytes.
+                    byte[] expB = Encoding.UTF8.GetBytes("2.0");
                     // Every field is written the same way. The value becomes decimal text, is
                     // copied left-aligned into a zero-filled slot, and the slot is placed at a
                     // fixed offset. Text longer than its slot throws here. A 2-byte slot holds up
@@ -275,8 +274,8 @@ namespace RotoCycle.DL
                     }
 
                     //Write to File
-                    buf2 = new byte[temp - 2];
-                    Array.Copy(buf1, 0, buf2, 0, temp - 2);
+                    buf2 = new byte[temp];
+                    Array.Copy(buf1, 0, buf2, 0, temp);
                     File.WriteAllBytes(filename, buf2);
                     IsSuccessful = true;
                 }
@@ -302,7 +301,7 @@ namespace RotoCycle.DL
             try
             {
                 byte[] sB = new byte[30];
-                Array.Copy(fileBytes, 3, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 4, sB, 0, sB.Length);
                 try
                 {
                     // The slot text keeps its NUL padding, so Convert.ToInt32 throws on a short
@@ -321,7 +320,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 33, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 34, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberArm = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -333,7 +332,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 35, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 36, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberOven = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -345,7 +344,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 37, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 38, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberWait = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -357,7 +356,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 39, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 40, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberCool = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -369,7 +368,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 41, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 42, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberDemold = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -381,7 +380,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 43, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 44, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberPreOven = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -393,7 +392,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 45, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 46, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.NumberStations = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -405,7 +404,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 47, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 48, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.ArmMove = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -417,7 +416,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 49, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 50, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.OvenDoor = Convert.ToInt32(Encoding.UTF8.GetString(sB));
@@ -429,7 +428,7 @@ namespace RotoCycle.DL
                 }
 
                 sB = new byte[2];
-                Array.Copy(fileBytes, 51, sB, 0, sB.Length);
+                Array.Copy(fileBytes, 52, sB, 0, sB.Length);
                 try
                 {
                     _dh.MT.CoolDoor = Convert.ToInt32(Encoding.UTF8.GetString(sB)); //Cool Door
@@ -615,17 +614,6 @@ namespace RotoCycle.DL
                         break;
                 }
 
-                sB = new byte[4];
-                Array.Copy(fileBytes, temp + 66, sB, 0, sB.Length);
-                try
-                {
-                    _dh.MT.NumberPreOven = Convert.ToInt32(Encoding.UTF8.GetString(sB));
-                }
-                catch (Exception ex)
-                {
-                    if (Encoding.UTF8.GetString(sB).Contains("\0"))
-                        _dh.MT.NumberPreOven = Convert.ToInt32(string.IsNullOrEmpty(Encoding.UTF8.GetString(sB).Replace("\0", "")) ? "0" : (Encoding.UTF8.GetString(sB)).Replace("\0", ""));
-                }
                 temp += 4;
 
                 for (int i = 1; i <= 4; i++)
@@ -1023,17 +1011,6 @@ namespace RotoCycle.DL
                     break;
             }
 
-            sB = new byte[4];
-            Array.Copy(fileBytes, temp + 66, sB, 0, sB.Length);
-            try
-            {
-                _dh.MT.NumberPreOven = Convert.ToInt32(Encoding.UTF8.GetString(sB));
-            }
-            catch (Exception ex)
-            {
-                if (Encoding.UTF8.GetString(sB).Contains("\0"))
-                    _dh.MT.NumberPreOven = Convert.ToInt32(string.IsNullOrEmpty(Encoding.UTF8.GetString(sB).Replace("\0", "")) ? "0" : (Encoding.UTF8.GetString(sB)).Replace("\0", ""));
-            }
             temp += 4;
 
             for (int i = 1; i <= 4; i++)
