@@ -20,5 +20,24 @@ namespace RotoCycle.Helper
         /// </summary>
         public static string[] ArmCycleSummaryDescription = new string[] {"8 hrs",
           "12 hrs", "24 hrs", "5 days"};
+        /// <summary>
+        /// The steps of an arm on a four-arm turret. Each value is the ArmData and Record slot
+        /// that the step fills and reads, and also the arm's action while in that step.
+        /// </summary>
+        public enum ARM1
+        {
+            OVENTI = 1,
+            OVENHOLD = 2,
+            OVENOUT = 3,
+            COOLERIN = 7,
+            COOLERHOLD = 8,
+            COOLERTI = 9,
+            COOLEROUT = 10,
+            COOLER2HOLD = 11,
+            COOLER2TI = 12,
+            DEMOLD = 13,
+            DEMOLDHOLD = 14,
+            DEMOLDTI = 15
+        }
     }
 }

@@ -28,6 +28,9 @@ namespace RotoCycle.UI {
         /// </summary>
         void Application_Startup_old(object sender, StartupEventArgs e) {
             try {
+                // A message box closed before the simulation window opens must not end the
+                // program, so closing the last window ends it only from the simulation on.
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
                 // The language dictionary is merged before any window is created, so every window
                 // built below resolves its text resources from it.
                 ResourceDictionary dict = new ResourceDictionary();
@@ -203,6 +206,7 @@ namespace RotoCycle.UI {
                 // closed.
                 Simulation simulation = new Simulation();
 
+                ShutdownMode = ShutdownMode.OnLastWindowClose;
                 simulation.ShowDialog();
 
             }

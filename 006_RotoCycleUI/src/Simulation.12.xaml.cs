@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 
 using RotoCycle.Model;
 using RotoCycle.UI.Controls;
@@ -15,7 +14,6 @@ using RotoCycle.BL;
 using RotoCycle.Helper;
 
 using System.Windows.Controls.DataVisualization.Charting;
-using Microsoft.Expression.Drawing;
 using System.Windows.Media.Animation;
 
 using MethodBase = System.Reflection.MethodBase;
@@ -520,7 +518,7 @@ namespace RotoCycle.UI
                 // True only when TypeNumber is -1.
                 if ((dh.MT.TypeNumber + 1) == 0)
                 {
-                    UI.Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("SelectMachineType").ToString(), Application.Current.TryFindResource("NoMachineType").ToString());
+                    Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("SelectMachineType").ToString(), Application.Current.TryFindResource("NoMachineType").ToString());
                     cmb.Owner = Application.Current.MainWindow;
                     cmb.ShowDialog();
                     return;
@@ -532,7 +530,7 @@ namespace RotoCycle.UI
                 {
                     clsException.ErrorLog(null, GetType().FullName, MethodBase.GetCurrentMethod().Name, "Please set arm movement time to 5 seconds or greater.");
 
-                    UI.Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("ArmMovement").ToString(), Application.Current.TryFindResource("MoveTime").ToString());
+                    Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("ArmMovement").ToString(), Application.Current.TryFindResource("MoveTime").ToString());
                     cmb.Owner = Application.Current.MainWindow;
                     cmb.ShowDialog();
                     txtArmMoveTime.Text = "5";
@@ -547,7 +545,7 @@ namespace RotoCycle.UI
                     {
                         clsException.ErrorLog(null, GetType().FullName, MethodBase.GetCurrentMethod().Name, "There are no cooler doors on the shuttle machine you have selected.");
 
-                        UI.Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("NoDoorsOnShuttle").ToString(), Application.Current.TryFindResource("NoCoolerDoor").ToString());
+                        Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("NoDoorsOnShuttle").ToString(), Application.Current.TryFindResource("NoCoolerDoor").ToString());
                         cmb.Owner = Application.Current.MainWindow;
                         cmb.ShowDialog();
                         txtCoolerDoorOpenClose.Text = "0";

@@ -7,17 +7,12 @@ using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.DataVisualization.Charting;
 using RotoCycle.Model;
-using RotoCycle.UI.Controls.PopUp;
-using clss = RotoCycle.Helper.AppMethods;
 using RotoCycle.Helper;
 using System.Data.SqlClient;
 using RotoCycle.BL;
 using RotoCycle.UI.UI;
-using pdf = Select.HtmlToPdf;
 using MahApps.Metro.Controls;
 using RotoCycle.UI.Controls;
-using Encyption;
-using CrytoLicValidator;
 
 namespace RotoCycle.UI
 {

@@ -3,10 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using RotoCycle.Helper;
 using RotoCycle.Model;
-using RotoCycle.UI.Resources;
 using RotoCycle.BL;
-using RotoCycle.UI.Charts;
-using RotoCycle.UI.Controls.Charts;
 using MahApps.Metro.Controls;
 using RotoCycle.UI.Controls;
 

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using MessageBox = System.Windows.MessageBox;
 using RotoCycle.Model;
 using RotoCycle.Helper;
-using RotoCycle.UI.PopUpWindows;
 using RotoCycle.BL;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;

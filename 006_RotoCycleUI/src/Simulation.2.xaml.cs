@@ -3,12 +3,9 @@ namespace RotoCycle.UI
     #region Using directive.
 
     using MahApps.Metro.Controls;
-    using MahApps.Metro.Controls.Dialogs;
     using RotoCycle.BL;
-    using RotoCycle.BL.Export_Report;
     using RotoCycle.Helper;
     using RotoCycle.Model;
-    using RotoCycle.UI.Pages;
     using System;
     using System.Collections.Generic;
     using System.Data.SqlClient;
@@ -20,7 +17,6 @@ namespace RotoCycle.UI
     using System.Windows.Threading;
     using Point = System.Windows.Point;
     using System.Windows.Controls.DataVisualization.Charting;
-    using RotoCycle.Model.DataVisual_DTO;
 
     #endregion Using directive.
     public partial class Simulation : MetroWindow

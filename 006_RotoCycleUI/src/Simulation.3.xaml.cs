@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using MahApps.Metro.Controls;
 using RotoCycle.Model;
-using Select.HtmlToPdf;
 
 namespace RotoCycle.UI
 {

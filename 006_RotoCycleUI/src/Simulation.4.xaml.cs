@@ -7,9 +7,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using Select.HtmlToPdf;
-using MahApps.Metro.Controls.Dialogs;
-using Microsoft.Expression.Shapes;
 
 namespace RotoCycle.UI
 {

@@ -1,7 +1,5 @@
 using MahApps.Metro.Controls;
 using RotoCycle.BL;
-using RotoCycle.BL.AddEditModel;
-using RotoCycle.BL.Command;
 using RotoCycle.Helper;
 using RotoCycle.Model;
 using System;

@@ -3,13 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Data.SqlClient;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using RotoCycle.Helper;
 using RotoCycle.BL;
 using RotoCycle.Model;
 using Microsoft.Win32;
 using System.Resources;
 using System.Reflection;
+using Module = RotoCycle.Helper.Module;
 
 
 namespace RotoCycle.UI

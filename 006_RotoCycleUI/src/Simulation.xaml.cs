@@ -1,4 +1,3 @@
-using Microsoft.Expression.Drawing.Core;
 using RotoCycle.BL;
 using RotoCycle.Helper;
 using RotoCycle.Model;
@@ -17,7 +16,6 @@ using System.Windows.Controls.DataVisualization.Charting;
 using RotoCycle.UI.Controls.Chart;
 using RotoCycle.UI;
 using RotoCycle.UI.Controls;
-using RotoCycle.Helper.UserGuideData;
 
 
 namespace RotoCycle.UI

@@ -5,6 +5,7 @@ using RotoCycle.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Reflection;
+using Module = RotoCycle.Helper.Module;
 using System.Windows.Markup;
 using Microsoft.Win32;
 using System.IO.Packaging;
