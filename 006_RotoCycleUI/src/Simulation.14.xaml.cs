@@ -171,16 +171,23 @@ namespace RotoCycle.UI
 
             TitleGrid = Register(new Grid(), nameof(TitleGrid));
             txtTitle = Register(new TextBlock(), nameof(txtTitle));
+            txtTitle.SetResourceReference(TextBlock.TextProperty, "MachineSimulator");
             txtFileName = Register(new TextBlock(), nameof(txtFileName));
             txtLang = Register(new TextBlock(), nameof(txtLang));
+            txtLang.SetResourceReference(TextBlock.TextProperty, "Language");
 
             cmbLang = Register(new ComboBox(), nameof(cmbLang));
             cmbLang.SelectionChanged += CmbLang_SelectionChanged;
             LangEnglish = Register(new ComboBoxItem(), nameof(LangEnglish));
+            LangEnglish.SetResourceReference(ContentControl.ContentProperty, "LangEnglish");
             LangItalian = Register(new ComboBoxItem(), nameof(LangItalian));
+            LangItalian.SetResourceReference(ContentControl.ContentProperty, "LangItalian");
             LangGerman = Register(new ComboBoxItem(), nameof(LangGerman));
+            LangGerman.SetResourceReference(ContentControl.ContentProperty, "LangGerman");
             LangFrench = Register(new ComboBoxItem(), nameof(LangFrench));
+            LangFrench.SetResourceReference(ContentControl.ContentProperty, "LangFrench");
             LangSpanish = Register(new ComboBoxItem(), nameof(LangSpanish));
+            LangSpanish.SetResourceReference(ContentControl.ContentProperty, "LangSpanish");
             cmbLang.Items.Add(LangEnglish);
             cmbLang.Items.Add(LangItalian);
             cmbLang.Items.Add(LangGerman);
@@ -188,8 +195,10 @@ namespace RotoCycle.UI
             cmbLang.Items.Add(LangSpanish);
 
             btnHelp = Register(new Button(), nameof(btnHelp));
+            btnHelp.SetResourceReference(ContentControl.ContentProperty, "Help");
             btnHelp.Click += btnHelp_Click;
             btnClose = Register(new Button(), nameof(btnClose));
+            btnClose.SetResourceReference(ContentControl.ContentProperty, "Close");
             btnClose.Click += btnClose_Click;
 
             FillRow(TitleGrid, txtTitle, txtFileName, txtLang, cmbLang, btnHelp, btnClose);
@@ -279,10 +288,13 @@ namespace RotoCycle.UI
 
             // Door and arm move times
             lblOvenDoorOpenClose = Register(new TextBlock(), nameof(lblOvenDoorOpenClose));
+            lblOvenDoorOpenClose.SetResourceReference(TextBlock.TextProperty, "OvenDoorOpenClose");
             txtOvenDoorOpenClose = Register(CreateInput(true), nameof(txtOvenDoorOpenClose));
             lblCoolerDoorOpenClose = Register(new TextBlock(), nameof(lblCoolerDoorOpenClose));
+            lblCoolerDoorOpenClose.SetResourceReference(TextBlock.TextProperty, "CoolerDoorOpenClose");
             txtCoolerDoorOpenClose = Register(CreateInput(true), nameof(txtCoolerDoorOpenClose));
             lblArmMoveTime = Register(new TextBlock(), nameof(lblArmMoveTime));
+            lblArmMoveTime.SetResourceReference(TextBlock.TextProperty, "ArmMoveTime");
             txtArmMoveTime = Register(CreateInput(true), nameof(txtArmMoveTime));
             settingsPanel.Children.Add(FillRow(new Grid(), lblOvenDoorOpenClose, txtOvenDoorOpenClose));
             settingsPanel.Children.Add(FillRow(new Grid(), lblCoolerDoorOpenClose, txtCoolerDoorOpenClose));
@@ -290,29 +302,38 @@ namespace RotoCycle.UI
 
             // Run time
             rbtn8Hr = Register(new RadioButton(), nameof(rbtn8Hr));
+            rbtn8Hr.SetResourceReference(ContentControl.ContentProperty, "8Hours");
             rbtn8Hr.Checked += RunTimeHr_Checked;
             rbtn12Hr = Register(new RadioButton(), nameof(rbtn12Hr));
+            rbtn12Hr.SetResourceReference(ContentControl.ContentProperty, "12Hours");
             rbtn12Hr.Checked += RunTimeHr_Checked;
             rbtn24Hr = Register(new RadioButton(), nameof(rbtn24Hr));
+            rbtn24Hr.SetResourceReference(ContentControl.ContentProperty, "24Hours");
             rbtn24Hr.Checked += RunTimeHr_Checked;
             rbtn5Day = Register(new RadioButton(), nameof(rbtn5Day));
+            rbtn5Day.SetResourceReference(ContentControl.ContentProperty, "5Days");
             rbtn5Day.Checked += RunTimeHr_Checked;
             settingsPanel.Children.Add(FillRow(new Grid(), rbtn8Hr, rbtn12Hr, rbtn24Hr, rbtn5Day));
 
             // Commands
             txtRunSimulation = Register(new TextBlock(), nameof(txtRunSimulation));
+            txtRunSimulation.SetResourceReference(TextBlock.TextProperty, "RunSimulation");
             btnRunSimulation = Register(new Button { Content = txtRunSimulation }, nameof(btnRunSimulation));
             btnRunSimulation.Click += btnRunSimulation_Click;
             txtShowDetails = Register(new TextBlock(), nameof(txtShowDetails));
+            txtShowDetails.SetResourceReference(TextBlock.TextProperty, "ShowDetails");
             btnShowDetails = Register(new Button { Content = txtShowDetails }, nameof(btnShowDetails));
             btnShowDetails.Click += btnShowDetails_Click;
             txtNew = Register(new TextBlock(), nameof(txtNew));
+            txtNew.SetResourceReference(TextBlock.TextProperty, "New");
             btnNew = Register(new Button { Content = txtNew }, nameof(btnNew));
             btnNew.Click += btnNew_Click;
             txtOpenSimulation = Register(new TextBlock(), nameof(txtOpenSimulation));
+            txtOpenSimulation.SetResourceReference(TextBlock.TextProperty, "OpenSimulation");
             btnOpenSimulation = Register(new Button { Content = txtOpenSimulation }, nameof(btnOpenSimulation));
             btnOpenSimulation.Click += btnOpenSimulation_Click;
             txtSaveSimulation = Register(new TextBlock(), nameof(txtSaveSimulation));
+            txtSaveSimulation.SetResourceReference(TextBlock.TextProperty, "SaveSimulation");
             btnSaveSimulation = Register(new Button { Content = txtSaveSimulation }, nameof(btnSaveSimulation));
             btnSaveSimulation.Click += btnSaveSimulation_Click;
             settingsPanel.Children.Add(FillRow(new Grid(), btnRunSimulation, btnShowDetails, btnNew, btnOpenSimulation, btnSaveSimulation));
@@ -322,14 +343,20 @@ namespace RotoCycle.UI
 
             HoursNames = Register(new Grid(), nameof(HoursNames));
             txt = Register(new TextBlock(), nameof(txt));
+            txt.SetResourceReference(TextBlock.TextProperty, "CompletedCycles");
             txt8Hrs = Register(new TextBlock(), nameof(txt8Hrs));
+            txt8Hrs.SetResourceReference(TextBlock.TextProperty, "8Hours");
             txt12hrs = Register(new TextBlock(), nameof(txt12hrs));
+            txt12hrs.SetResourceReference(TextBlock.TextProperty, "12Hours");
             txt24hrs = Register(new TextBlock(), nameof(txt24hrs));
+            txt24hrs.SetResourceReference(TextBlock.TextProperty, "24Hours");
             txt5Days = Register(new TextBlock(), nameof(txt5Days));
+            txt5Days.SetResourceReference(TextBlock.TextProperty, "5Days");
             FillRow(HoursNames, txt, txt8Hrs, txt12hrs, txt24hrs, txt5Days);
 
             grdHoursArm1 = Register(new Grid(), nameof(grdHoursArm1));
             txtHoursArm1 = Register(new TextBlock(), nameof(txtHoursArm1));
+            txtHoursArm1.SetResourceReference(TextBlock.TextProperty, "Arm1");
             txt8HoursArm1 = Register(CreateInput(true), nameof(txt8HoursArm1));
             txt12HoursArm1 = Register(CreateInput(true), nameof(txt12HoursArm1));
             txt24HoursArm1 = Register(CreateInput(true), nameof(txt24HoursArm1));
@@ -338,6 +365,7 @@ namespace RotoCycle.UI
 
             grdHoursArm2 = Register(new Grid(), nameof(grdHoursArm2));
             txtHoursArm2 = Register(new TextBlock(), nameof(txtHoursArm2));
+            txtHoursArm2.SetResourceReference(TextBlock.TextProperty, "Arm2");
             txt8HoursArm2 = Register(CreateInput(true), nameof(txt8HoursArm2));
             txt12HoursArm2 = Register(CreateInput(true), nameof(txt12HoursArm2));
             txt24HoursArm2 = Register(CreateInput(true), nameof(txt24HoursArm2));
@@ -346,6 +374,7 @@ namespace RotoCycle.UI
 
             grdHoursArm3 = Register(new Grid(), nameof(grdHoursArm3));
             txtHoursArm3 = Register(new TextBlock(), nameof(txtHoursArm3));
+            txtHoursArm3.SetResourceReference(TextBlock.TextProperty, "Arm3");
             txt8HoursArm3 = Register(CreateInput(true), nameof(txt8HoursArm3));
             txt12HoursArm3 = Register(CreateInput(true), nameof(txt12HoursArm3));
             txt24HoursArm3 = Register(CreateInput(true), nameof(txt24HoursArm3));
@@ -354,6 +383,7 @@ namespace RotoCycle.UI
 
             grdHoursArm4 = Register(new Grid(), nameof(grdHoursArm4));
             txtHoursArm4 = Register(new TextBlock(), nameof(txtHoursArm4));
+            txtHoursArm4.SetResourceReference(TextBlock.TextProperty, "Arm4");
             txt8HoursArm4 = Register(CreateInput(true), nameof(txt8HoursArm4));
             txt12HoursArm4 = Register(CreateInput(true), nameof(txt12HoursArm4));
             txt24HoursArm4 = Register(CreateInput(true), nameof(txt24HoursArm4));
@@ -362,6 +392,7 @@ namespace RotoCycle.UI
 
             grdTotalNumOfPart = Register(new Grid(), nameof(grdTotalNumOfPart));
             txtTotalNumOfPart = Register(new TextBlock(), nameof(txtTotalNumOfPart));
+            txtTotalNumOfPart.SetResourceReference(TextBlock.TextProperty, "TotalNumberOfParts");
             txt8HrTotalNumOfPart = Register(CreateInput(true), nameof(txt8HrTotalNumOfPart));
             txt12HrTotalNumOfPart = Register(CreateInput(true), nameof(txt12HrTotalNumOfPart));
             txt24HrTotalNumOfPart = Register(CreateInput(true), nameof(txt24HrTotalNumOfPart));
