@@ -79,8 +79,10 @@ namespace RotoCycle.UI
                 Period = dh.MT.Period;
                 SetPeriod();
 
-                // TypeNumber is stored 1-based, while the combo box index is 0-based.
-                cmbType.SelectedIndex = dh.MT.TypeNumber - 1;
+                // TypeNumber is the combo box index. Selecting it replaces dh.MT with the
+                // machine's template, so the saved times are read from the holder kept here.
+                MachineType saved = dh.MT;
+                cmbType.SelectedIndex = dh.MT.TypeNumber;
 
                 txtNoArms.Content = dh.MT.NumberArm.ToString();
                 txtNoOven.Content = dh.MT.NumberOven.ToString();
@@ -90,9 +92,9 @@ namespace RotoCycle.UI
                 txtNoPreOven.Content = dh.MT.NumberPreOven.ToString();
                 txtTotalStation.Content = dh.MT.NumberStations.ToString();
 
-                txtArmMoveTime.Text = dh.MT.ArmMove.ToString();
-                txtOvenDoorOpenClose.Text = dh.MT.OvenDoor.ToString();
-                txtCoolerDoorOpenClose.Text = dh.MT.CoolDoor.ToString();
+                txtArmMoveTime.Text = saved.ArmMove.ToString();
+                txtOvenDoorOpenClose.Text = saved.OvenDoor.ToString();
+                txtCoolerDoorOpenClose.Text = saved.CoolDoor.ToString();
 
                 TextBox t;
                 Grid f;

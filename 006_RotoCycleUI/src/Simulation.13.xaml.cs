@@ -363,7 +363,7 @@ namespace RotoCycle.UI
 
                 if (cmbType.SelectedIndex >= 0)
                 {
-                    dh.MT = MTL[GetMachineTypeListIndexByName(cmbType.SelectedIndex)].Clone();
+                    dh.MT = MTL[cmbType.SelectedIndex].Clone();
                     TextBlock txtBlock;
                     // This fills txtCycle1 to txtCycle7 from IText[0] to IText[6], so IText needs
                     // at least 7 entries. Text blocks that are not found are skipped.

@@ -531,17 +531,18 @@ namespace RotoCycle.UI
             MTL[9].OText.Add(Application.Current.TryFindResource("CoolTime1_Normalcycle").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("CoolTime1_CycleHeld-up").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("MoveFromCool1ToDemold1").ToString());
-            MTL[9].OText.Add("");
-            MTL[9].OText.Add("");
-            MTL[9].OText.Add("");
-            // Demould 1 fills the usual demould group. Its move leads to demould 2, whose times
-            // fill the pre-oven group, and the last move returns to the oven.
+            // Demould 1 fills the second cooler group and demould 2 the demould group, where
+            // Turret4c records them; the last move returns to the oven and the pre-oven group
+            // stays empty.
             MTL[9].OText.Add(Application.Current.TryFindResource("DemoldTime1_Normalcycle").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("DemoldTime1_CycleHeld-up").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("MoveFromDemold1ToDemold2").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("DemoldTime3_Normalcycle").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("DemoldTime3_CycleHeldUp").ToString());
             MTL[9].OText.Add(Application.Current.TryFindResource("MoveFromDemold2ToOven").ToString());
+            MTL[9].OText.Add("");
+            MTL[9].OText.Add("");
+            MTL[9].OText.Add("");
 
             MTL.Add(new MachineType());
             MTL[10].TypeNumber = 10;

@@ -16,60 +16,6 @@ namespace RotoCycle.UI
         #region Determine Type
 
         /// <summary>
-        /// This function return index at combo box by Supplied Type Number
-        /// </summary>
-        /// <param name="Type"></param>
-        /// <returns></returns>
-        private int GetMachineTypeListIndexByName(int Type)
-        {
-            // Maps type numbers 0 to 10 to combo indexes 1 to 11, one higher than the type number.
-            // Type 11 ("Shuttle - 3 Arm") and any other value return -1.
-            int Index = -1;
-
-            switch (Type)
-            {
-                case 0:
-                    Index = 1;
-                    break;
-                case 1:
-                    Index = 2;
-                    break;
-                case 2:
-                    Index = 3;
-                    break;
-                case 3:
-                    Index = 4;
-                    break;
-                case 4:
-                    Index = 5;
-                    break;
-                case 5:
-                    Index = 6;
-                    break;
-                case 6:
-                    Index = 7;
-                    break;
-                case 7:
-                    Index = 8;
-                    break;
-                case 8:
-                    Index = 9;
-                    break;
-                case 9:
-                    Index = 10;
-                    break;
-                case 10:
-                    Index = 11;
-                    break;
-                default:
-                    Index = -1;
-                    break;
-            }
-
-            return Index;
-        }
-
-        /// <summary>
         /// Get Machine Type element name by passed number
         /// </summary>
         /// <param name="TypeNumber"></param>

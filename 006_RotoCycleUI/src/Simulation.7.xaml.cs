@@ -140,14 +140,14 @@ namespace RotoCycle.UI
 
             for (Module.k = 0; Module.k <= Period; Module.k = Module.k + tstep)
             {
+                // t[3] and t[4] track cooling time of arm 1 and arm 2 separately, once per
+                // step, while t[1] and t[5] add oven and demoulding time for both arms.
+                if (Module.action[1] == 7) t[3] = t[3] + tstep;
+                if (Module.action[2] == 7) t[4] = t[4] + tstep;
                 for (Module.i = 1; Module.i <= MTL[dh.MT.TypeNumber].NumberArm; Module.i++)
                 {
                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] + tstep;
                     if (Module.action[Module.i] == 1) t[1] = t[1] + tstep;
-                    // t[3] and t[4] track cooling time of arm 1 and arm 2 separately, while t[1]
-                    // and t[5] add oven and demoulding time for both arms.
-                    if (Module.action[1] == 7) t[3] = t[3] + tstep;
-                    if (Module.action[2] == 7) t[4] = t[4] + tstep;
                     if (Module.action[Module.i] == 13) t[5] = t[5] + tstep;
 
                     // The current step ends once the arm's elapsed time reaches that step's

@@ -94,10 +94,12 @@ namespace RotoCycle.UI
                 // Must run after the null fills above. It writes to dh.FD and reads
                 // dh.MT.NumberArm.
                 InitializeData();
+                foreach (MachineType mt in MTL)
+                    cmbType.Items.Add(mt.Type);
 
                 // ####################### btnSaveSimulation & btnShowDetails ########################################
 
-                if (dh.MT.TypeNumber > 0)
+                if (dh.MT.TypeNumber >= 0)
                 {
                     btnSaveSimulation.IsEnabled = true;
                     btnShowDetails.IsEnabled = true;
@@ -274,7 +276,7 @@ namespace RotoCycle.UI
                 }
                 // Save and Details are enabled only once a machine type exists. This check runs
                 // even when the dialog was cancelled.
-                if (dh.MT.TypeNumber > 0)
+                if (dh.MT.TypeNumber >= 0)
                 {
                     btnSaveSimulation.IsEnabled = true;
                     btnShowDetails.IsEnabled = true;
@@ -513,20 +515,15 @@ namespace RotoCycle.UI
 
                 if (cmbType.SelectedIndex >= 0)
                 {
-                    // Keep the chosen run period across the machine swap. The Clone on the next
-                    // line replaces dh.MT and would otherwise bring in the template's own Period.
-                    // Values under 8 * 3600 (28800 s) are treated as unset and are not carried
-                    // over.
-                    if (dh.MT.Period >= 8 * 3600)
-                        Period = dh.MT.Period;
                     // Work on a copy of the list entry, so later edits to dh.MT never change the
-                    // shared template in MTL.
-                    dh.MT = MTL[GetMachineTypeListIndexByName(cmbType.SelectedIndex)].Clone();
+                    // shared template in MTL. The Clone brings in the template's own Period, so
+                    // the run period the user chose is kept across the machine swap.
+                    dh.MT = MTL[cmbType.SelectedIndex].Clone();
                     if (Period >= 8 * 3600) dh.MT.Period = Period; 
-                    // TypeNumber is 1-based, so the first combo item is type 1. Elsewhere,
-                    // TypeNumber > 0 means a machine is chosen, and -1 (see btnNew_Click) means
-                    // none.
-                    dh.MT.TypeNumber = cmbType.SelectedIndex + 1;
+                    // TypeNumber is the index in MTL and in the combo, so the first item is type
+                    // 0. Elsewhere, TypeNumber >= 0 means a machine is chosen, and -1 (see
+                    // btnNew_Click) means none.
+                    dh.MT.TypeNumber = cmbType.SelectedIndex;
                 }
 
                 MachineUpdate();
