@@ -29,7 +29,7 @@ namespace RotoCycle.UI {
         void Application_Startup_old(object sender, StartupEventArgs e) {
             try {
                 // A message box closed before the simulation window opens must not end the
-                // program, so closing the last window ends it only from the simulation on.
+                // program, so it ends only when the simulation window is closed.
                 ShutdownMode = ShutdownMode.OnExplicitShutdown;
                 // The language dictionary is merged before any window is created, so every window
                 // built below resolves its text resources from it.
@@ -206,8 +206,8 @@ namespace RotoCycle.UI {
                 // closed.
                 Simulation simulation = new Simulation();
 
-                ShutdownMode = ShutdownMode.OnLastWindowClose;
                 simulation.ShowDialog();
+                Shutdown();
 
             }
             catch(Exception ex) {
