@@ -8,13 +8,20 @@ namespace RotoCycle.Tests
 {
     public class DictionaryTests
     {
-        [Fact]
-        public void EveryLanguageHoldsEveryKeyTheUiLooksUp()
+        static readonly XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+
+        static string UiFolder()
         {
             DirectoryInfo root = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "RotoCycle.sln")))
                 root = root.Parent;
-            string ui = Path.Combine(root.FullName, "006_RotoCycleUI");
+            return Path.Combine(root.FullName, "006_RotoCycleUI");
+        }
+
+        [Fact]
+        public void EveryLanguageHoldsEveryKeyTheUiLooksUp()
+        {
+            string ui = UiFolder();
             Regex lookup = new Regex("(?:FindResource\\(|SetResourceReference\\([^,]+, )\"([^\"]+)\"|DynamicResource ([\\w-]+)");
             string[] keys = Directory.GetFiles(Path.Combine(ui, "src"), "*.*", SearchOption.AllDirectories)
                 .Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml"))
@@ -25,11 +32,33 @@ namespace RotoCycle.Tests
 
             foreach (string language in new[] { "English", "Italian", "German", "French", "Spanish" })
             {
-                XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
                 var held = XDocument.Load(Path.Combine(ui, "Langauges", language + ".xaml")).Root.Elements()
                     .Where(e => !string.IsNullOrWhiteSpace(e.Value))
                     .Select(e => (string)e.Attribute(x + "Key")).ToList();
                 Assert.Empty(keys.Except(held).Select(k => language + ": " + k));
+            }
+        }
+
+        // The details grid highlights a row whose description holds one of the phrases that
+        // ForgroundColorConverter looks for, so each held-up and oven-full text must hold one.
+        [Fact]
+        public void HeldUpAndOvenFullTextsHoldAPhraseTheDetailsGridHighlights()
+        {
+            string ui = UiFolder();
+            string converter = File.ReadAllText(Path.Combine(ui, "src", "simulationdetails.xaml.cs"));
+            converter = converter.Substring(converter.IndexOf("class ForgroundColorConverter"));
+            converter = converter.Substring(0, converter.IndexOf("ConvertBack"));
+            string[] phrases = Regex.Matches(converter, "Contains\\(\"([^\"]+)\"\\.ToLower").Cast<Match>()
+                .Select(m => m.Groups[1].Value.ToLower()).ToArray();
+            Assert.Equal(10, phrases.Length);
+            string[] highlighted = { "OvenTime_CycleHeld-Up", "OvenTime2_CycleHelpUp", "WaitTime_CycleHeld-Up", "CoolTime1_CycleHeld-up",
+                "Cooltime2_CycleHeld-up", "DemoldTime1_CycleHeld-up", "DemoldTime2_CycleHeld-up", "DemoldTime3_CycleHeldUp", "PreOvenTime_Ovenfull" };
+
+            foreach (string language in new[] { "English", "Italian", "German", "French", "Spanish" })
+            {
+                var texts = XDocument.Load(Path.Combine(ui, "Langauges", language + ".xaml")).Root.Elements()
+                    .ToDictionary(e => (string)e.Attribute(x + "Key"), e => e.Value.ToLower());
+                Assert.Empty(highlighted.Where(k => !phrases.Any(texts[k].Contains)).Select(k => language + ": " + k));
             }
         }
     }
