@@ -38,10 +38,9 @@ namespace RotoCycle.BL
 
                 if (dh.MT.TypeNumber == -1)
                 {
-                    // OText is cleared here and then read at index i straight away, so this branch
-                    // depends on OText's indexer accepting an empty list.
-                    dh.MT.OText.Clear();
-                    sim_types.Description = dh.MT.OText[i];
+                    // With no machine type there are no stage texts. OText is shared with the
+                    // machine list, so it is left as it is and the rows get no description.
+                    sim_types.Description = string.Empty;
                 }
                 else
                 {
@@ -694,28 +693,27 @@ namespace RotoCycle.BL
             foreach (DataRow row in _dtArmCycleSetting.Rows)
             {
 
-                // The arm header row is written once, before the first data row. Its closing tag
-                // is "<tr>", which opens a new row rather than closing this one. Any NoOfArms
+                // The arm header row is written once, before the first data row. Any NoOfArms
                 // value other than 1 to 4 writes no header.
                 if (counter == 0)
                 {
                     if (row["NoOfArms"].ToString() == "1")
                     {
                         bodyArmCycleSettings.Append("<tr><td width='20%'></td><td width='20%' align='Center'>" +
-                        "<b>Arm 1</b></td><tr>");
+                        "<b>Arm 1</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "2")
                     {
                         bodyArmCycleSettings.Append("<tr><td width='20%'></td><td width='20%'align='Center'>" +
                         "<b>Arm 1</b></td><td width='20%'align='Center'>" +
-                        "<b>Arm 2</b></td><tr>");
+                        "<b>Arm 2</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "3")
                     {
                         bodyArmCycleSettings.Append("<tr><td width='20%'></td><td width='20%' align='Center'>" +
                          "<b>Arm 1</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 2</b></td><td width='20%' align='Center'>" +
-                         "<b>Arm 3</b></td><tr>");
+                         "<b>Arm 3</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "4")
                     {
@@ -723,7 +721,7 @@ namespace RotoCycle.BL
                          "<b>Arm 1</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 2</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 3</b></td><td width='20%' align='Center'>" +
-                         "<b>Arm 4</b></td><tr>");
+                         "<b>Arm 4</b></td></tr>");
                     }
                 }
                 // All four arm cells are always written. Columns for arms that do not exist come
@@ -746,20 +744,20 @@ namespace RotoCycle.BL
                     if (row["NoOfArms"].ToString() == "1")
                     {
                         bodyArmCycleSummary.Append("<tr><td width='20%'></td><td width='20%' align='Center'>" +
-                        "<b>Arm 1</b></td><tr>");
+                        "<b>Arm 1</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "2")
                     {
                         bodyArmCycleSummary.Append("<tr><td width='20%'></td><td width='20%' align='Center'>" +
                         "<b>Arm 1</b></td><td width='20%' align='Center'>" +
-                        "<b>Arm 2</b></td><tr>");
+                        "<b>Arm 2</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "3")
                     {
                         bodyArmCycleSummary.Append("<tr><td width='20%'></td><td width='20%' align='Center'>" +
                          "<b>Arm 1</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 2</b></td><td width='20%' align='Center'>" +
-                         "<b>Arm 3</b></td><tr>");
+                         "<b>Arm 3</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "4")
                     {
@@ -767,7 +765,7 @@ namespace RotoCycle.BL
                          "<b>Arm 1</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 2</b></td><td width='20%' align='Center'>" +
                          "<b>Arm 3</b></td><td width='20%' align='Center'>" +
-                         "<b>Arm 4</b></td><tr>");
+                         "<b>Arm 4</b></td></tr>");
                     }
                 }
                 bodyArmCycleSummary.Append("<tr><td width='20%'><b>" + row["Description"] + "</b></td><td width='20%' align='Center'>" +
@@ -789,25 +787,25 @@ namespace RotoCycle.BL
                     {
                         bodySimulationDetails.Append("<tr><td></td><td align='Center'><b>Arm 1</b></td><td></td>" +
                                                       "<td></td><td></td><td align='Center'><b>Time(Mins)</b></td>" +
-                                                      "<td align='Center'><b>(%Utilization)</b></td><tr>");
+                                                      "<td align='Center'><b>(%Utilization)</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "2")
                     {
                         bodySimulationDetails.Append("<tr><td></td><td align='Center'><b>Arm 1</b></td><td align='Center'><b>Arm 2</b></td>" +
                                                       "<td></td><td></td><td align='Center'><b>Time(Mins)</b></td>" +
-                                                      "<td align='Center'><b>(%Utilization)</b></td><tr>");
+                                                      "<td align='Center'><b>(%Utilization)</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "3")
                     {
                         bodySimulationDetails.Append("<tr><td></td><td align='Center'><b>Arm 1</b></td><td align='Center'><b>Arm 2</b></td>" +
                                                       "<td align='Center'><b>Arm 3</b></td><td></td><td align='Center'><b>Time(Mins)</b></td>" +
-                                                       "<td align='Center'><b>(%Utilization)</b></td><tr>");
+                                                       "<td align='Center'><b>(%Utilization)</b></td></tr>");
                     }
                     if (row["NoOfArms"].ToString() == "4")
                     {
                         bodySimulationDetails.Append("<tr><td></td><td align='Center'><b>Arm 1</b></td><td align='Center'><b>Arm 2</b></td>" +
                                                      "<td align='Center'><b>Arm 3</b></td><td align='Center'><b>Arm 4</b></td>" +
-                                                     "<td align='Center'><b>Time(Mins)</b></td><td align='Center'><b>(%Utilization)</b></td><tr>");
+                                                     "<td align='Center'><b>Time(Mins)</b></td><td align='Center'><b>(%Utilization)</b></td></tr>");
                     }
                 }
                 // Five empty rows are added before every third stage row. This splits the eighteen
@@ -852,11 +850,10 @@ namespace RotoCycle.BL
                                             "<td align='Center'>" + row["CycleAvg"] + "</td></tr>");
             }
 
-            // The footer uses the local machine clock, in 24-hour time with an AM/PM marker added
-            // after it.
-            String timeNow = System.DateTime.Now.ToString("HH:mm:ss tt MM/dd/yyyy ");
+            // The footer uses the local machine clock, in 12-hour time with an AM/PM marker.
+            String timeNow = System.DateTime.Now.ToString("hh:mm:ss tt MM/dd/yyyy ");
 
-            string vr2 = "<!DOCTYPE html><html lang=\"en\"><head/> <title>SimulationReport</title> <meta name=\"viewport\" content=\"width=device-width, initial-scale=1\"><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /><link href=\"//fonts.googleapis.com/css?family=Roboto\" rel=\"stylesheet\"><link href='//fonts.googleapis.com/css?family=Open+Sans:400,300,300italic,400italic,600,600italic,700,700italic,800,800italic' rel='stylesheet' type='text/css'> <style>body {font-size: 15px; font-family: Arial}.header img {float: left;width: 100px;height: 90px; margin: 0px 0px 0px 50px}.header h1 {position: relative;top: 18px;left: 30px; }</style></head><body> <div style='padding: 10px 10px 40px 10px; border-bottom: 2px solid Black; margin: 10px;' class='header'><img src='" + path + "'/><h1>RotoCycle Machine Simulation Summary</h1></div><div style='padding:10px 40px 10px;'><table width = '100%' border ='0'><tr><td><b>File Name</b>&nbsp;&nbsp;&nbsp;&nbsp; " + fileName + "</td><td><b>Machine Type</b> &nbsp;&nbsp;&nbsp;&nbsp;" + machineType + "</td><tr></table><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'>" + bodyArmCycleSettings.ToString() + "</table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><tr><td><b>Oven Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;  " + ovenDoor + "</td><td><b>Cooler Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;" + coolerDoor + "</td><td><b>Arm Move(s)</b>&nbsp;&nbsp;&nbsp;&nbsp;" + armMove + "</td><tr></table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption ><h3>Completed Cycles</h3></caption>" + bodyArmCycleSummary.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption><h3>Simulation Details</h3></caption>" + bodySimulationDetails.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px outset Black; margin: 0;'><table width = '80%' border ='0' style='margin: 0px 0px 0px 50px;'>" + bodyArmCycleSummaryDetails.ToString() + "</table></div></div><br/><div class='footer' ><table width = '100%' border ='0'><tr><td font size='2'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>" + timeNow + "</b> </td><td></td><td font size='2' width = '53%'>Distributed Exclusively by Northwind Molding, Inc., USA – Spinline Ltd, UK </td><tr></table></div> </body></html>";
+            string vr2 = "<!DOCTYPE html><html lang=\"en\"><head/> <title>SimulationReport</title> <meta name=\"viewport\" content=\"width=device-width, initial-scale=1\"><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /><link href=\"//fonts.googleapis.com/css?family=Roboto\" rel=\"stylesheet\"><link href='//fonts.googleapis.com/css?family=Open+Sans:400,300,300italic,400italic,600,600italic,700,700italic,800,800italic' rel='stylesheet' type='text/css'> <style>body {font-size: 15px; font-family: Arial}.header img {float: left;width: 100px;height: 90px; margin: 0px 0px 0px 50px}.header h1 {position: relative;top: 18px;left: 30px; }</style></head><body> <div style='padding: 10px 10px 40px 10px; border-bottom: 2px solid Black; margin: 10px;' class='header'><img src='" + path + "'/><h1>RotoCycle Machine Simulation Summary</h1></div><div style='padding:10px 40px 10px;'><table width = '100%' border ='0'><tr><td><b>File Name</b>&nbsp;&nbsp;&nbsp;&nbsp; " + fileName + "</td><td><b>Machine Type</b> &nbsp;&nbsp;&nbsp;&nbsp;" + machineType + "</td></tr></table><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'>" + bodyArmCycleSettings.ToString() + "</table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><tr><td><b>Oven Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;  " + ovenDoor + "</td><td><b>Cooler Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;" + coolerDoor + "</td><td><b>Arm Move(s)</b>&nbsp;&nbsp;&nbsp;&nbsp;" + armMove + "</td></tr></table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption ><h3>Completed Cycles</h3></caption>" + bodyArmCycleSummary.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption><h3>Simulation Details</h3></caption>" + bodySimulationDetails.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px outset Black; margin: 0;'><table width = '80%' border ='0' style='margin: 0px 0px 0px 50px;'>" + bodyArmCycleSummaryDetails.ToString() + "</table></div></div><br/><div class='footer' ><table width = '100%' border ='0'><tr><td font size='2'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>" + timeNow + "</b> </td><td></td><td font size='2' width = '53%'>Distributed Exclusively by Northwind Molding, Inc., USA – Spinline Ltd, UK </td></tr></table></div> </body></html>";
 
             return vr2;
         }

@@ -31,6 +31,14 @@ namespace RotoCycle.Tests
             Assert.Equal(5386 * 100.0 / 28800, grid[0].PercentUtilization, 6);
             // Stage 18 reads record column 18.
             Assert.Equal((3 * 880 + 6) / 60.0, grid[17].Arm1, 6);
+
+            // After New there is no machine type: the rows have no text and the machine list's
+            // shared texts stay.
+            dh.MT.TypeNumber = -1;
+            grid = RotoCycle.BL.SimulationDetails.LoadSimulationDetail(ref dh);
+            Assert.Equal(string.Empty, grid[0].Description);
+            Assert.Equal(2136 / 60.0, grid[0].Arm1, 6);
+            Assert.Equal(18, dh.MT.OText.Count);
         }
 
         [Fact]
