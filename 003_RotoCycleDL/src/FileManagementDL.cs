@@ -284,8 +284,8 @@ namespace RotoCycle.DL
             }
             catch (Exception)
             {
-                // The rethrow keeps the original stack trace. Errors inside ReadFile are caught
-                // there, so they never reach this catch.
+                // The rethrow keeps the original stack trace. A file that either reader cannot
+                // read throws to here and on to the caller, so it is never reported as opened.
                 throw;
             }
         }
@@ -702,7 +702,7 @@ namespace RotoCycle.DL
                     IsSuccessful = true;
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>

@@ -52,6 +52,13 @@ namespace RotoCycle.Tests
                         Assert.Equal(s.Record[k, j], o.Record[k, j]);
                 }
             }
+
+            // A file cut short inside the arm blocks is not reported as opened.
+            byte[] bytes = File.ReadAllBytes(path);
+            Array.Resize(ref bytes, 300);
+            File.WriteAllBytes(path, bytes);
+            DataHolder cut = new DataHolder();
+            Assert.ThrowsAny<ArgumentException>(() => FileManagement.FileIO(path, true, ref cut));
         }
 
         [Fact]
