@@ -105,17 +105,13 @@ namespace RotoCycle.Model
             }
         }
 
-        /// <summary>
-        /// The setters of the four long-period properties raise "Period1" to "Period4", not their
-        /// own names, so a binding to Period8hrs and the rest does not refresh from these events.
-        /// </summary>
         public int Period8hrs 
         {
             get { return _Period8hrs; }
             set
             {
                 _Period8hrs = value;
-                NotifyPropertyChanged("Period1");
+                NotifyPropertyChanged("Period8hrs");
             }
         }
 
@@ -125,7 +121,7 @@ namespace RotoCycle.Model
             set
             {
                 _Period12hrs = value;
-                NotifyPropertyChanged("Period2");
+                NotifyPropertyChanged("Period12hrs");
             }
         }
 
@@ -135,7 +131,7 @@ namespace RotoCycle.Model
             set
             {
                 _Period24hrs = value;
-                NotifyPropertyChanged("Period3");
+                NotifyPropertyChanged("Period24hrs");
             }
         }
 
@@ -145,7 +141,7 @@ namespace RotoCycle.Model
             set
             {
                 _Period5days = value;
-                NotifyPropertyChanged("Period4");
+                NotifyPropertyChanged("Period5days");
             }
         }
 
