@@ -51,7 +51,6 @@ namespace RotoCycle.UI {
             }
             catch(Exception ex) {
                 clsException.ErrorLog(ex, "RotoCycle.UI.Begin", "btnSimulation_Click", "Button Simulation Click Event");
-                frm.ShowDialog();
 
             }
         }
@@ -61,10 +60,9 @@ namespace RotoCycle.UI {
         }
 
         private void TitleGrid_MouseDown(object sender, MouseButtonEventArgs e) {
-            // DragMove throws unless the left button is down, hence the check. It moves whichever
-            // window is currently MainWindow.
+            // DragMove throws unless the left button is down, hence the check. It moves this window.
             if(Mouse.LeftButton == MouseButtonState.Pressed) {
-                Application.Current.MainWindow.DragMove();
+                DragMove();
             }
         }
 

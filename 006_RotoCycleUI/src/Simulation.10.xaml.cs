@@ -134,15 +134,15 @@ namespace RotoCycle.UI
                                     // phase. For example, with tstep 10 and a 605 s oven time, the
                                     // arm reaches 610 and starts the next phase at 5.
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENTI];
+                                    // The oven exit transfer time is set to its full value here
+                                    // because slot OVENOUT may have been shortened by an earlier hold.
+                                    dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // The arm moves on only when Turret4Free returns 4. Any other
                                     // result parks the arm in the matching HOLD action until a
                                     // later step sees 4.
                                     if (Turret4Free(Module.i) == 4)
                                     {
-                                        // The oven exit transfer time is set here because slot
-                                        // OVENOUT may have been shortened by an earlier hold.
                                         Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.OVENOUT;
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.OVENHOLD;
                                     break;
@@ -159,14 +159,13 @@ namespace RotoCycle.UI
                                     else
                                         Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.OVENHOLD;
 
-                                    // After a hold, the transfer duration is door plus move time
-                                    // minus one tstep. This applies while the stored value is
-                                    // larger than the move time alone; otherwise it is just the
-                                    // move time. For example, door 20, move 10 and tstep 5 give 25
-                                    // instead of 30, so a transfer reached through a hold finishes
-                                    // one step sooner than one reached directly.
+                                    // On each hold step the transfer duration is cut by one tstep
+                                    // while the stored value is larger than the move time alone;
+                                    // otherwise it is just the move time. For example, door 20, move
+                                    // 10 and tstep 5 give 25, 20, 15, 10, so a long hold overlaps
+                                    // the door opening.
                                     if (dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.OVENOUT] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -180,13 +179,13 @@ namespace RotoCycle.UI
                                 case (int)RotoCycle.Helper.Module.ARM1.COOLERIN:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERIN];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERIN];
+                                    dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // This follows the same free check and hold rule as the oven
-                                    // exit. A busy station sends the arm to COOLERHOLD, and its
-                                    // transfer time is set only when the arm is released directly.
+                                    // exit. A busy station sends the arm to COOLERHOLD; either way
+                                    // its transfer time starts at the full value set above.
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.COOLERTI;
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.COOLERHOLD;
                                     break;
@@ -203,7 +202,7 @@ namespace RotoCycle.UI
                                     // This is the same post-hold adjustment as for the oven, using
                                     // the cooler door time.
                                     if (dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLERTI] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -215,10 +214,10 @@ namespace RotoCycle.UI
                                 case (int)RotoCycle.Helper.Module.ARM1.COOLEROUT:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLEROUT];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLEROUT];
+                                    dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.COOLER2TI;
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.COOLER2HOLD;
                                     break;
@@ -235,7 +234,7 @@ namespace RotoCycle.UI
                                     // This is the same post-hold adjustment for the second cooler
                                     // transfer, using the cooler door time.
                                     if (dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.COOLER2TI] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -247,10 +246,10 @@ namespace RotoCycle.UI
                                 case (int)RotoCycle.Helper.Module.ARM1.DEMOLD:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLD];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLD];
+                                    dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.DEMOLDTI;
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = (int)RotoCycle.Helper.Module.ARM1.DEMOLDHOLD;
                                     break;
@@ -267,7 +266,7 @@ namespace RotoCycle.UI
                                     // The demoulding transfer uses the oven door time, matching
                                     // how slot 15 is filled during setup.
                                     if (dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] = dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[(int)RotoCycle.Helper.Module.ARM1.DEMOLDTI] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -320,7 +319,7 @@ namespace RotoCycle.UI
                             totals[j, k] = 0;
                             // The count is rebuilt from zero at each checkpoint, so each figure is
                             // cumulative from the start of the run rather than per interval.
-                            for (int y = 0; y <= dh.ACSL[j].Cycle; y++)
+                            for (int y = 1; y <= dh.ACSL[j].Cycle; y++)
                             {
                                 // A cycle counts as completed only when both its oven time and its
                                 // demould time were recorded at no less than their set durations.
@@ -393,9 +392,10 @@ namespace RotoCycle.UI
             }
             catch (Exception ex)
             {
-                // Any failure, including unparsable input, is logged and the method exits. The
-                // values written so far are left as they are.
+                // Any failure, including unparsable input, is logged and passed on to
+                // RunSimulation, which reports it instead of showing results.
                 clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret4c", "");
+                throw;
             }
         }
     }

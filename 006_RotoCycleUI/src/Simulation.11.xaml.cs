@@ -160,14 +160,14 @@ namespace RotoCycle.UI
                                     // next stage starts with the excess already counted. For
                                     // example, tcurrent 725 with an oven time of 720 leaves 5.
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[1];
+                                    dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
+                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // A Turret4Free result of 4 lets the arm move on at once. Any
                                     // other result parks it in wait state 2 until a later step
                                     // sees 4.
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 3;
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
-                                            + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                     {
@@ -197,9 +197,7 @@ namespace RotoCycle.UI
                                     // move close, well that should be move time, so when the open and close is the same...
                                     //
                                     if (dh.ACSL[Module.i].ArmData[3] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
-                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text)
-                                        - tstep;
+                                        dh.ACSL[Module.i].ArmData[3] = dh.ACSL[Module.i].ArmData[3] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -221,12 +219,12 @@ namespace RotoCycle.UI
                                     //
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[4];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[4];
+                                    dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
+                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // Same check as for the oven, guarding the cooler door.
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 6;
-                                        dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
-                                            + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                     {
@@ -253,9 +251,7 @@ namespace RotoCycle.UI
                                     // move close, well that should be move time, so when the open and close is the same...
                                     //
                                     if (dh.ACSL[Module.i].ArmData[6] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
-                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text)
-                                        - tstep;
+                                        dh.ACSL[Module.i].ArmData[6] = dh.ACSL[Module.i].ArmData[6] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -276,12 +272,12 @@ namespace RotoCycle.UI
                                     //
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[7];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[7];
+                                    dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
+                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // Same check, guarding the cooler1 door.
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 9;
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
-                                            + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                     {
@@ -307,9 +303,7 @@ namespace RotoCycle.UI
                                     // move close, well that should be move time, so when the open and close is the same...
                                     //
                                     if (dh.ACSL[Module.i].ArmData[9] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text)
-                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text)
-                                        - tstep;
+                                        dh.ACSL[Module.i].ArmData[9] = dh.ACSL[Module.i].ArmData[9] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -332,13 +326,13 @@ namespace RotoCycle.UI
                                     //
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[13];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[13];
+                                    dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
+                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // Same check, guarding the demolding door, which uses the oven
                                     // door time.
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 15;
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
-                                            + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                     {
@@ -365,9 +359,7 @@ namespace RotoCycle.UI
                                     // move close, well that should be move time, so when the open and close is the same...
                                     //
                                     if (dh.ACSL[Module.i].ArmData[15] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text)
-                                        + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text)
-                                        - tstep;
+                                        dh.ACSL[Module.i].ArmData[15] = dh.ACSL[Module.i].ArmData[15] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -510,9 +502,10 @@ namespace RotoCycle.UI
             }
             catch (Exception ex)
             {
-                // Any exception ends the run with only a log entry, and no message is shown.
-                // Screen totals already written stay as they are.
+                // Any exception ends the run; it is logged and passed on to RunSimulation,
+                // which reports it instead of showing results.
                 clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret4d", "");
+                throw;
             }
         }
     }

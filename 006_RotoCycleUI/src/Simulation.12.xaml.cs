@@ -506,11 +506,7 @@ namespace RotoCycle.UI
         {
             try
             {
-                // These flags are set before any check. An early return below leaves
-                // isSimulationRunning true, and RetriveDataFromObject then will not prompt or run
-                // until a full run clears the flag.
                 IsFileOpenSuccefully = false;
-                isSimulationRunning = true;
 
                 tstep = 1;
 
@@ -556,7 +552,9 @@ namespace RotoCycle.UI
                 }
 
                 // Set only after the early returns, so those paths never leave the wait cursor
-                // showing.
+                // showing or the running flag set, which would stop RetriveDataFromObject from
+                // prompting or running later.
+                isSimulationRunning = true;
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 // Edits are saved into dh before the simulation reads them.
@@ -748,8 +746,14 @@ namespace RotoCycle.UI
             }
             catch (Exception ex)
             {
+                // A failed run, such as one on a time box holding text that is not a number,
+                // shows no results; the user is told why.
                 Mouse.OverrideCursor = null;
+                isSimulationRunning = false;
                 clsException.ErrorLog(ex, GetType().FullName, MethodBase.GetCurrentMethod().Name);
+                Controls.CommonMessagebox cmb = new Controls.CommonMessagebox(Application.Current.TryFindResource("RunSimulation").ToString(), ex.Message);
+                cmb.Owner = Application.Current.MainWindow;
+                cmb.ShowDialog();
             }
         }
 

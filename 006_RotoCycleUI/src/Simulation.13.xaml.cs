@@ -121,13 +121,12 @@ namespace RotoCycle.UI
                 Hr24TotalNum = double.Parse(((arm1 * Hr24arm1) + (arm2 * Hr24arm2) + (arm3 * Hr24arm3) + (arm4 * Hr24arm4)).ToString());
                 Days5TotalNum = double.Parse(((arm1 * Days5arm1) + (arm2 * Days5arm2) + (arm3 * Days5arm3) + (arm4 * Days5arm4)).ToString());
 
-                // A total must be a whole number at this point: int.Parse throws on text such as
-                // "22.5", and the catch below then ends the method before the visibility and
-                // settings steps run.
-                this.txt8HrTotalNumOfPart.Text = int.Parse(Hr8TotalNum.ToString()).ToString();
-                this.txt12HrTotalNumOfPart.Text = int.Parse(Hr12TotalNum.ToString()).ToString();
-                this.txt24HrTotalNumOfPart.Text = int.Parse(Hr24TotalNum.ToString()).ToString();
-                this.txt5DayTotalNumOfPart.Text = int.Parse(Days5TotalNum.ToString()).ToString();
+                // A total counts whole parts, so a fraction such as 22.5 (from parts per arm
+                // entered as 2.5) is cut to 22.
+                this.txt8HrTotalNumOfPart.Text = ((int)Hr8TotalNum).ToString();
+                this.txt12HrTotalNumOfPart.Text = ((int)Hr12TotalNum).ToString();
+                this.txt24HrTotalNumOfPart.Text = ((int)Hr24TotalNum).ToString();
+                this.txt5DayTotalNumOfPart.Text = ((int)Days5TotalNum).ToString();
 
 
                 // Visibility is cumulative, so a longer period also shows every shorter total.
@@ -176,13 +175,13 @@ namespace RotoCycle.UI
                 // The stored total follows the checked period, testing 5 days first. If no period
                 // button is checked, TotalNumberOfparts keeps its previous value.
                 if (this.rbtn5Day.IsChecked == true)
-                    Properties.Settings.Default.TotalNumberOfparts = int.Parse(Days5TotalNum.ToString()).ToString();
+                    Properties.Settings.Default.TotalNumberOfparts = ((int)Days5TotalNum).ToString();
                 else if (this.rbtn24Hr.IsChecked == true)
-                    Properties.Settings.Default.TotalNumberOfparts = int.Parse(Hr24TotalNum.ToString()).ToString();
+                    Properties.Settings.Default.TotalNumberOfparts = ((int)Hr24TotalNum).ToString();
                 else if (this.rbtn12Hr.IsChecked == true)
-                    Properties.Settings.Default.TotalNumberOfparts = int.Parse(Hr12TotalNum.ToString()).ToString();
+                    Properties.Settings.Default.TotalNumberOfparts = ((int)Hr12TotalNum).ToString();
                 else if (this.rbtn8Hr.IsChecked == true)
-                    Properties.Settings.Default.TotalNumberOfparts = int.Parse(Hr8TotalNum.ToString()).ToString();
+                    Properties.Settings.Default.TotalNumberOfparts = ((int)Hr8TotalNum).ToString();
 
             }
             catch (Exception ex)

@@ -317,7 +317,7 @@ namespace RotoCycle.UI
             MTL[5].OvenDoor = 10;
             MTL[5].CoolDoor = 0;
             MTL[5].NumberStations = 3;
-            MTL[5].Elements = "111000111000111000";
+            MTL[5].Elements = "111000111111111000";
             MTL[5].IText = new List<string>();
 
             MTL[5].IText.Add(Application.Current.TryFindResource("NumberOfParts").ToString());

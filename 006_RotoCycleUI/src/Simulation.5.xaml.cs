@@ -228,11 +228,11 @@ namespace RotoCycle.UI
                                     // 60 and dwell 700, tcurrent reaches 720 and 20 is carried.
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[1];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[1];
+                                    dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     //for door open/close
                                     if (IndependentFree(Module.i) == 4 || IndependentFree(Module.i) == 7)
                                     {
                                         Module.action[Module.i] = 3;
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = 2;
                                     break;
@@ -246,11 +246,10 @@ namespace RotoCycle.UI
                                         Module.action[Module.i] = 3;
                                     }
                                     else Module.action[Module.i] = 2;
-                                    // While an arm waits, its transfer time is set to door plus
-                                    // move time less one tstep, or to move time alone once it is
-                                    // no longer above move time.
+                                    // While an arm waits, its transfer time is cut by one tstep on
+                                    // each step, down to the move time alone.
                                     if (dh.ACSL[Module.i].ArmData[3] >Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[3] = dh.ACSL[Module.i].ArmData[3] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -265,10 +264,10 @@ namespace RotoCycle.UI
                                 case 4:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[4];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[4];
+                                    dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (IndependentFree(Module.i) == 7 || IndependentFree(Module.i) == 10)
                                     {
                                         Module.action[Module.i] = 6;
-                                        dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = 5;
                                     break;
@@ -281,7 +280,7 @@ namespace RotoCycle.UI
                                     }
                                     else Module.action[Module.i] = 5;
                                     if (dh.ACSL[Module.i].ArmData[6] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[6] = dh.ACSL[Module.i].ArmData[6] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[6] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -293,10 +292,10 @@ namespace RotoCycle.UI
                                 case 7:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[7];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[7];
+                                    dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (IndependentFree(Module.i) == 10 || IndependentFree(Module.i) == 13)
                                     {
                                         Module.action[Module.i] = 9;
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = 8;
                                     break;
@@ -309,7 +308,7 @@ namespace RotoCycle.UI
                                     }
                                     else Module.action[Module.i] = 8;
                                     if (dh.ACSL[Module.i].ArmData[9] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[9] = dh.ACSL[Module.i].ArmData[9] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -321,12 +320,12 @@ namespace RotoCycle.UI
                                 case 10:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[10];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[10];
+                                    dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // Cooler 2 only hands on to demoulding. Case 12 always moves
                                     // to 13 without asking IndependentFree.
                                     if (IndependentFree(Module.i) == 13)
                                     {
                                         Module.action[Module.i] = 12;
-                                        dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else Module.action[Module.i] = 11;
                                     break;
@@ -339,7 +338,7 @@ namespace RotoCycle.UI
                                     }
                                     else Module.action[Module.i] = 11;
                                     if (dh.ACSL[Module.i].ArmData[12] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[12] = dh.ACSL[Module.i].ArmData[12] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -524,6 +523,7 @@ namespace RotoCycle.UI
             catch (Exception ex)
             {
                 clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Independent", "");
+                throw;
             }
         }
     }

@@ -457,8 +457,9 @@ namespace RotoCycle.UI
             //Last 5 days
             for (var f = 1; f <= MTL[dh.MT.TypeNumber].NumberArm; f++)
             {
-                // Slot k is recomputed over the whole run, for all arms. This fills the 5-day
-                // value even when the last boundary was never crossed.
+                // Slot k is recomputed over the whole run, for all arms. k is the slot of the
+                // first boundary not passed, which for a run of 8 h, 12 h, 24 h or 5 days is the
+                // run's own period, so that slot gets the whole-run count.
                 totals[f, k] = 0;
                 for (var l = 1; l <= dh.ACSL[f].Cycle; l++)
                 {

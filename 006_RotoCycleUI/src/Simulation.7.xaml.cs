@@ -194,14 +194,14 @@ namespace RotoCycle.UI
                             case 13:
                                 dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[13];
                                 Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[13];
+                                dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
+                                Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                 // An arm may leave demoulding for the oven only when the other arm
                                 // is not in steps 1, 3 or 15; otherwise it waits in step 14 and
                                 // retries each tick.
                                 if (Shuttle2Free(Module.i) == Module.i)
                                 {
                                     Module.action[Module.i] = 15;
-                                    dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
-                                    Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                 }
                                 else Module.action[Module.i] = 14;
                                 break;
@@ -216,12 +216,11 @@ namespace RotoCycle.UI
                                     Module.action[Module.i] = 15;
                                 }
                                 else Module.action[Module.i] = 14;
-                                // While waiting, the return time is shortened by one tick if it
-                                // still includes the door time, otherwise it falls back to the arm
-                                // move time alone; this runs on every waiting tick.
+                                // While waiting, the return time is shortened by one tick on every
+                                // waiting tick while it still includes door time, then held at the
+                                // arm move time alone.
                                 if (dh.ACSL[Module.i].ArmData[15] > Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text))
-                                    dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
-                                    Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text) - tstep;
+                                    dh.ACSL[Module.i].ArmData[15] = dh.ACSL[Module.i].ArmData[15] - tstep;
                                 else
                                     dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                 break;

@@ -131,12 +131,12 @@ namespace RotoCycle.UI
                                     // into the next stage. With tstep 10 and an oven time of 600,
                                     // a tcurrent of 605 leaves 5.
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[1];
+                                    dh.ACSL[Module.i].ArmData[3] = System.Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + System.Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // The arm may leave the oven only when no other arm is charged
                                     // at a station. Otherwise it enters wait state 2.
                                     if (Turret3Free(Module.i) == 3)
                                     {
                                         Module.action[Module.i] = 3; //3
-                                        dh.ACSL[Module.i].ArmData[3] = System.Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + System.Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         Module.action[Module.i] = 2; //2
@@ -153,12 +153,11 @@ namespace RotoCycle.UI
                                     else
                                         Module.action[Module.i] = 2; // 2
 
-                                    // While waiting, the exit time is set to door plus move minus
-                                    // one step. With door 30, move 20 and tstep 10, this stays at
-                                    // 40 on each waiting step. It falls back to the move time
-                                    // alone only when the stored value is not above the move time.
+                                    // While waiting, the exit time is cut by one step on each
+                                    // waiting step, down to the move time alone. With door 30, move
+                                    // 20 and tstep 10, it goes 40, 30, 20 and stays at 20.
                                     if (dh.ACSL[Module.i].ArmData[3] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[3] = dh.ACSL[Module.i].ArmData[3] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -174,13 +173,13 @@ namespace RotoCycle.UI
                                 case 7: // Careless move time transfer to cooler ***********7	
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[7];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[7];
+                                    dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // The cooler exit uses the same rule as the oven. It needs
                                     // every other arm to be off stations 1, 7 and 13, or else the
                                     // arm waits in state 8.
                                     if (Turret3Free(Module.i) == 3)
                                     {
                                         Module.action[Module.i] = 9;//09
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         Module.action[Module.i] = 8;
@@ -200,7 +199,7 @@ namespace RotoCycle.UI
                                     // This is the same exit-time rule as in wait state 2, but
                                     // using the cooler door time.
                                     if (dh.ACSL[Module.i].ArmData[9] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[9] = dh.ACSL[Module.i].ArmData[9] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -215,12 +214,12 @@ namespace RotoCycle.UI
                                 case 13: // Careless move time transfer to Demolding ***********13	
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[13]; //13
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[13];
+                                    dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     // Leaving demoulding needs the other stations to be clear, or
                                     // else the arm waits in state 14.
                                     if (Turret3Free(Module.i) == 3)
                                     {
                                         Module.action[Module.i] = 15; //15
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         Module.action[Module.i] = 14;
@@ -240,7 +239,7 @@ namespace RotoCycle.UI
                                     // This is the same exit-time rule as in wait state 2, using
                                     // the oven door time as set for slot 15.
                                     if (dh.ACSL[Module.i].ArmData[15] > Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(String.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[15] = dh.ACSL[Module.i].ArmData[15] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(String.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
@@ -358,6 +357,7 @@ namespace RotoCycle.UI
             catch (Exception ex)
             {
                 clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret3", "");
+                throw;
             }
         }
 

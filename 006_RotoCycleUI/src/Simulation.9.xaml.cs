@@ -146,14 +146,14 @@ namespace RotoCycle.UI
                                     // spent there.
                                     dh.ACSL[i].Record[dh.ACSL[i].Cycle,action[i]] =  dh.ACSL[i].ArmData[1];
                                     tcurrent[i] = tcurrent[i] - dh.ACSL[i].ArmData[1];
+                                    dh.ACSL[i].ArmData[3] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     // If the next station is free, the arm moves straight to the
-                                    // move state and skips the queue. The move time is reset to
-                                    // its full door plus move value, because an earlier wait may
-                                    // have shortened it.
+                                    // move state and skips the queue. Either way the move time was
+                                    // reset above to its full door plus move value, because an
+                                    // earlier wait may have shortened it.
                                     if (Turret4Free(i) == 4)
                                     {
                                         action[i] = 3;
-                                        dh.ACSL[i].ArmData[3] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         action[i] = 2;
@@ -172,12 +172,12 @@ namespace RotoCycle.UI
                                     else
                                         action[i] = 2;
                                     // While the arm waits, the door time inside the move is cut by
-                                    // one tstep, down to the bare arm move time. Example: door 20
-                                    // and move 10 give 30 on the first pass and 20 on later
-                                    // passes; once the value falls to 10, it stays at 10. A long
-                                    // wait therefore overlaps the door opening.
+                                    // one tstep on each pass, down to the bare arm move time.
+                                    // Example: door 20, move 10 and tstep 10 give 20 on the first
+                                    // pass and 10 on later passes. A long wait therefore overlaps
+                                    // the door opening.
                                     if (dh.ACSL[i].ArmData[3] > Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[i].ArmData[3] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[i].ArmData[3] = dh.ACSL[i].ArmData[3] - tstep;
                                     else
                                         dh.ACSL[i].ArmData[3] = Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -189,10 +189,10 @@ namespace RotoCycle.UI
                                 case 4:
                                     dh.ACSL[i].Record[dh.ACSL[i].Cycle,4] = dh.ACSL[i].ArmData[4];
                                     tcurrent[i] = tcurrent[i] - dh.ACSL[i].ArmData[4];
+                                    dh.ACSL[i].ArmData[6] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(i) == 4)
                                     {
                                         action[i] = 6;
-                                        dh.ACSL[i].ArmData[6] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         action[i] = 5;
@@ -207,7 +207,7 @@ namespace RotoCycle.UI
                                     else
                                         action[i] = 5;
                                     if (dh.ACSL[i].ArmData[6] > Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[i].ArmData[6] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[i].ArmData[6] = dh.ACSL[i].ArmData[6] - tstep;
                                     else
                                         dh.ACSL[i].ArmData[6] = Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -219,10 +219,10 @@ namespace RotoCycle.UI
                                 case 7:
                                     dh.ACSL[i].Record[dh.ACSL[i].Cycle,7] = dh.ACSL[i].ArmData[7];
                                     tcurrent[i] = tcurrent[i] - dh.ACSL[i].ArmData[7];
+                                    dh.ACSL[i].ArmData[9] = Convert.ToInt32((string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text)) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(i) == 4)
                                     {
                                         action[i] = 9;
-                                        dh.ACSL[i].ArmData[9] = Convert.ToInt32((string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text)) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         action[i] = 8;
@@ -237,7 +237,7 @@ namespace RotoCycle.UI
                                     else
                                         action[i] = 8;
                                     if (dh.ACSL[i].ArmData[9] > Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[i].ArmData[9] = Convert.ToInt32((string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text)) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[i].ArmData[9] = dh.ACSL[i].ArmData[9] - tstep;
                                     else
                                         dh.ACSL[i].ArmData[9] = Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -249,10 +249,10 @@ namespace RotoCycle.UI
                                 case 13:
                                     dh.ACSL[i].Record[dh.ACSL[i].Cycle,action[i]] = dh.ACSL[i].ArmData[13];
                                     tcurrent[i] = tcurrent[i] - dh.ACSL[i].ArmData[13];
+                                    dh.ACSL[i].ArmData[15] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(i) == 4)
                                     {
                                         action[i] = 15;
-                                        dh.ACSL[i].ArmData[15] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         action[i] = 14;
@@ -267,7 +267,7 @@ namespace RotoCycle.UI
                                     else
                                         action[i] = 14;
                                     if (dh.ACSL[i].ArmData[15] > Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[i].ArmData[15] = Convert.ToInt32((string.IsNullOrEmpty(txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[i].ArmData[15] = dh.ACSL[i].ArmData[15] - tstep;
                                     else
                                         dh.ACSL[i].ArmData[15] = Convert.ToInt32((string.IsNullOrEmpty(txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -384,7 +384,7 @@ namespace RotoCycle.UI
                 }
             }
             catch (Exception ex)
-            { clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret4b", ""); }
+            { clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret4b", ""); throw; }
         }
 	}
 }

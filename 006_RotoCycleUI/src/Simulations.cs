@@ -126,12 +126,12 @@ namespace RotoCycle.UI
                                     // being dropped. For example, with tstep 10 and a duration of
                                     // 95, tcurrent reaches 100 and carries 5 forward.
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[1]; // Subtract time at position
+                                    // The transfer time is reset to its full value, because a
+                                    // waiting state may have shortened it earlier.
+                                    dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 3;
-                                        // The transfer time is reset to its full value, because a
-                                        // waiting state may have shortened it earlier.
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
                                     }
                                     else
@@ -155,7 +155,7 @@ namespace RotoCycle.UI
                                     // door time of 20, a move time of 15 and tstep 5, the value
                                     // goes 35, 30, 25, 20, 15.
                                     if (dh.ACSL[Module.i].ArmData[3] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[3] = dh.ACSL[Module.i].ArmData[3] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -170,12 +170,12 @@ namespace RotoCycle.UI
                                 case 7:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[7];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[7]; // Subtract time at position
+                                    // Transfers out of cooler 1 use the cooler door time,
+                                    // although the initial setup used the oven door time.
+                                    dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 9;
-                                        // Transfers out of cooler 1 use the cooler door time,
-                                        // although the initial setup used the oven door time.
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         Module.action[Module.i] = 8;
@@ -191,7 +191,7 @@ namespace RotoCycle.UI
                                         Module.action[Module.i] = 8;
 
                                     if (dh.ACSL[Module.i].ArmData[9] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[9] = dh.ACSL[Module.i].ArmData[9] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[9] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -203,10 +203,10 @@ namespace RotoCycle.UI
                                 case 10:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[10];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[10]; // Subtract time at position
+                                    dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 12;
-                                        dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     }
                                     else
                                         Module.action[Module.i] = 11;
@@ -222,7 +222,7 @@ namespace RotoCycle.UI
                                         Module.action[Module.i] = 11;
 
                                     if (dh.ACSL[Module.i].ArmData[12] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(string.IsNullOrEmpty(txtCoolerDoorOpenClose.Text) ? "0" : txtCoolerDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[12] = dh.ACSL[Module.i].ArmData[12] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[12] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;                           
@@ -234,10 +234,10 @@ namespace RotoCycle.UI
                                 case 13:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[13];
                                     Module.tcurrent[Module.i] = Module.tcurrent[Module.i] - dh.ACSL[Module.i].ArmData[13]; // Subtract time at position
+                                    dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     if (Turret4Free(Module.i) == 4)
                                     {
                                         Module.action[Module.i] = 15;
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
 
                                     }
                                     else
@@ -254,7 +254,7 @@ namespace RotoCycle.UI
                                         Module.action[Module.i] = 14;
 
                                     if (dh.ACSL[Module.i].ArmData[15] > Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text))
-                                        dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtOvenDoorOpenClose.Text) ? "0" : txtOvenDoorOpenClose.Text) + Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text) - tstep;
+                                        dh.ACSL[Module.i].ArmData[15] = dh.ACSL[Module.i].ArmData[15] - tstep;
                                     else
                                         dh.ACSL[Module.i].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty(txtArmMoveTime.Text) ? "0" : txtArmMoveTime.Text);
                                     break;
@@ -374,9 +374,10 @@ namespace RotoCycle.UI
             }
             catch (Exception ex)
             {
-                // Any exception is only logged, and the totals from earlier in the run are not
-                // written back to ACSL.
+                // Any exception is logged and passed on to RunSimulation, which reports it; the
+                // totals from earlier in the run are not written back to ACSL.
                 clsException.ErrorLog(ex, "RotoCycle.UI.Simulation", "Turret4a", "");
+                throw;
             }
         }
 

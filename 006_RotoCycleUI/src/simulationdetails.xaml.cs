@@ -196,7 +196,7 @@ namespace RotoCycle.UI
                             {
                                 txtCycle = MahApps.Metro.Controls.TreeHelper.FindChild<TextBlock>(this, "txtEndLocation" + ii.ToString());
                                 if (txtCycle != null) {
-                                    txtCycle.Text = ((dh.MT.TypeNumber + 1) == 10) ? (System.Windows.Application.Current.TryFindResource("Demold1")).ToString() : (System.Windows.Application.Current.TryFindResource("Cool2")).ToString();
+                                    txtCycle.Text = ((dh.MT.TypeNumber + 1) == 10) ? (System.Windows.Application.Current.TryFindResource("Demold1")).ToString() : ((dh.MT.TypeNumber + 1) == 9) ? (System.Windows.Application.Current.TryFindResource("Cool1")).ToString() : (System.Windows.Application.Current.TryFindResource("Cool2")).ToString();
                                 }
                             }
                             break;
@@ -224,13 +224,13 @@ namespace RotoCycle.UI
                 //Total Number of Parts               
                 TotalNumberParts[0] = TotalOfParts.Text = Properties.Settings.Default.TotalNumberOfparts;
                 
-                // Total parts equal counted cycles times the parts per arm setting; for example 12
-                // cycles times 3 parts gives 36. Convert.ToInt32 throws if the setting is not
-                // numeric.
-                TotalNumberParts[1] = txtNumberParts1.Text = (PartsPerDay[1] * Convert.ToInt32(Properties.Settings.Default.Arm1Parts)).ToString();
-                TotalNumberParts[2] = txtNumberParts2.Text = (PartsPerDay[2] * Convert.ToInt32(Properties.Settings.Default.Arm2Parts)).ToString();
-                TotalNumberParts[3] = txtNumberParts3.Text = (PartsPerDay[3] * Convert.ToInt32(Properties.Settings.Default.Arm3Parts)).ToString();
-                TotalNumberParts[4] = txtNumberParts4.Text = (PartsPerDay[4] * Convert.ToInt32(Properties.Settings.Default.Arm4Parts)).ToString();
+                // Total parts equal counted cycles times the parts per arm setting, in whole parts;
+                // for example 12 cycles times 3 parts gives 36. Convert.ToDouble throws if the
+                // setting is not numeric.
+                TotalNumberParts[1] = txtNumberParts1.Text = ((int)(PartsPerDay[1] * Convert.ToDouble(Properties.Settings.Default.Arm1Parts))).ToString();
+                TotalNumberParts[2] = txtNumberParts2.Text = ((int)(PartsPerDay[2] * Convert.ToDouble(Properties.Settings.Default.Arm2Parts))).ToString();
+                TotalNumberParts[3] = txtNumberParts3.Text = ((int)(PartsPerDay[3] * Convert.ToDouble(Properties.Settings.Default.Arm3Parts))).ToString();
+                TotalNumberParts[4] = txtNumberParts4.Text = ((int)(PartsPerDay[4] * Convert.ToDouble(Properties.Settings.Default.Arm4Parts))).ToString();
 
                 //Parts Per arm                
                 PartsPerArms[1] = txtPartPerArm1.Text = Properties.Settings.Default.Arm1Parts;
@@ -366,8 +366,8 @@ namespace RotoCycle.UI
                         try
                         {
                             HtmlToPdf converter = new HtmlToPdf();
-                            // A conversion failure is reported and the flow continues, so the
-                            // report dialog may still open on an empty file.
+                            // A conversion failure is reported and the report dialog is not
+                            // opened on the empty file.
                             PdfDocument doc = converter.ConvertHtmlString(htmlString);
                             doc.Save(_output);
                             doc.Close();
@@ -375,6 +375,7 @@ namespace RotoCycle.UI
                         catch (Exception ex)
                         {
                             MessageBox.Show(ex.Message, "Cannot generate output report");
+                            return;
                         }
 
                         try
