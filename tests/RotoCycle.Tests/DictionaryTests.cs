@@ -15,7 +15,7 @@ namespace RotoCycle.Tests
             DirectoryInfo root = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "RotoCycle.sln")))
                 root = root.Parent;
-            return Path.Combine(root.FullName, "006_RotoCycleUI");
+            return Path.Combine(root.FullName, "RotoCycle.UI");
         }
 
         [Fact]
