@@ -45,7 +45,7 @@ namespace RotoCycle.Tests
         public void HeldUpAndOvenFullTextsHoldAPhraseTheDetailsGridHighlights()
         {
             string ui = UiFolder();
-            string converter = File.ReadAllText(Path.Combine(ui, "src", "simulationdetails.xaml.cs"));
+            string converter = File.ReadAllText(Path.Combine(ui, "src", "SimulationDetails.xaml.cs"));
             converter = converter.Substring(converter.IndexOf("class ForgroundColorConverter"));
             converter = converter.Substring(0, converter.IndexOf("ConvertBack"));
             string[] phrases = Regex.Matches(converter, "Contains\\(\"([^\"]+)\"\\.ToLower").Cast<Match>()
