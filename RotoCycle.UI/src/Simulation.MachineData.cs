@@ -16,7 +16,6 @@ namespace RotoCycle.UI
     using System.Windows.Media.Animation;
     using System.Windows.Threading;
     using Point = System.Windows.Point;
-    using System.Windows.Controls.DataVisualization.Charting;
 
     #endregion Using directive.
     public partial class Simulation : MetroWindow

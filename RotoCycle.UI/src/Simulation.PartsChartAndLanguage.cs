@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
-using System.Windows.Controls.DataVisualization.Charting;
 using RotoCycle.Model;
 using RotoCycle.Helper;
 using System.Data.SqlClient;

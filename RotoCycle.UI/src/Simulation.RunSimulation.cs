@@ -13,7 +13,6 @@ using System.Windows.Input;
 using RotoCycle.BL;
 using RotoCycle.Helper;
 
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Media.Animation;
 
 using MethodBase = System.Reflection.MethodBase;

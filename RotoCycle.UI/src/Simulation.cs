@@ -12,9 +12,7 @@ using System.Windows.Input;
 using MahApps.Metro.Controls;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Windows.Controls.DataVisualization.Charting;
 using RotoCycle.UI.Controls.Chart;
-using RotoCycle.UI;
 using RotoCycle.UI.Controls;
 
 
@@ -26,8 +24,6 @@ namespace RotoCycle.UI
     public partial class Simulation : MetroWindow
     {
         #region Global variable delaration
-
-        bool IsTextChangedByProgrammer = false;
 
         public bool IsAnimationOn = false;
         public bool IsRunSimulation = false;
@@ -41,10 +37,9 @@ namespace RotoCycle.UI
         public int currentarm;
         MachineTypeList MTL = new MachineTypeList();
 
-        CycleTypeCollection CTC,CTC0,CTC1,CTC2,CTC3,CTC4,CTC5;
+        CycleTypeCollection CTC,CTC0;
 
         public int[,] totals = new int[5,5];
-        ColumnSeries CL0, CL1, CL2, CL3, CL4, CL5;
 
         DataHolder dh;
 
@@ -620,7 +615,6 @@ namespace RotoCycle.UI
                     var objDemolding = grdArmCycleSettings.FindChild<TextBox>("txtDemoldingArm" + (iCntArm + 1).ToString()); if (objDemolding != null) objDemolding.IsEnabled = false;
                     var objPreOvenDelay = grdArmCycleSettings.FindChild<TextBox>("txtPreOvenDelayArm" + (iCntArm + 1).ToString()); if (objPreOvenDelay != null) objPreOvenDelay.IsEnabled = false;
                 }
-                ArmCycleSettings objACS = new ArmCycleSettings();
             }
             catch (Exception ex)
             {
