@@ -93,14 +93,7 @@ namespace RotoCycle.BL
             {
                 dh.ACSL.SM = new RotoCycle.Model.SimulationDetails();}
 
-            if (dh.ACSL.SM.SDGL == null)
-            {
-                 dh.ACSL.SM.SDGL = new SimulationDetail_GridList();
-                 dh.ACSL.SM.SDGL = List;
-            }
-            else
-            {
-                dh.ACSL.SM.SDGL = List;}
+            dh.ACSL.SM.SDGL = List;
             }
         }
     }

@@ -152,17 +152,11 @@ namespace RotoCycle.BL
             #endregion
             #region Assign A Local Variable
             // The null checks come after ACSL has already been indexed above, so they only cover
-            // SM and SDGL. The grid is stored on the holder so that PrintSimulation can read it
-            // back from ACSL.SM.SDGL.
+            // SM. The grid is stored on the holder so that PrintSimulation can read it back from
+            // ACSL.SM.SDGL.
             if (dh.ACSL == null) dh.ACSL = new ArmCycleSettingsList();
             if (dh.ACSL.SM == null) dh.ACSL.SM = new RotoCycle.Model.SimulationDetails();
-            if (dh.ACSL.SM.SDGL != null) dh.ACSL.SM.SDGL = SDGridList;
-            else
-            {
-                dh.ACSL.SM.SDGL = new SimulationDetail_GridList();
-
-                dh.ACSL.SM.SDGL = SDGridList;
-            }
+            dh.ACSL.SM.SDGL = SDGridList;
             #endregion
 
             #endregion
@@ -853,9 +847,7 @@ namespace RotoCycle.BL
             // The footer uses the local machine clock, in 12-hour time with an AM/PM marker.
             String timeNow = System.DateTime.Now.ToString("hh:mm:ss tt MM/dd/yyyy ");
 
-            string vr2 = "<!DOCTYPE html><html lang=\"en\"><head/> <title>SimulationReport</title> <meta name=\"viewport\" content=\"width=device-width, initial-scale=1\"><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /><link href=\"//fonts.googleapis.com/css?family=Roboto\" rel=\"stylesheet\"><link href='//fonts.googleapis.com/css?family=Open+Sans:400,300,300italic,400italic,600,600italic,700,700italic,800,800italic' rel='stylesheet' type='text/css'> <style>body {font-size: 15px; font-family: Arial}.header img {float: left;width: 100px;height: 90px; margin: 0px 0px 0px 50px}.header h1 {position: relative;top: 18px;left: 30px; }</style></head><body> <div style='padding: 10px 10px 40px 10px; border-bottom: 2px solid Black; margin: 10px;' class='header'><img src='" + path + "'/><h1>RotoCycle Machine Simulation Summary</h1></div><div style='padding:10px 40px 10px;'><table width = '100%' border ='0'><tr><td><b>File Name</b>&nbsp;&nbsp;&nbsp;&nbsp; " + fileName + "</td><td><b>Machine Type</b> &nbsp;&nbsp;&nbsp;&nbsp;" + machineType + "</td></tr></table><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'>" + bodyArmCycleSettings.ToString() + "</table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><tr><td><b>Oven Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;  " + ovenDoor + "</td><td><b>Cooler Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;" + coolerDoor + "</td><td><b>Arm Move(s)</b>&nbsp;&nbsp;&nbsp;&nbsp;" + armMove + "</td></tr></table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption ><h3>Completed Cycles</h3></caption>" + bodyArmCycleSummary.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption><h3>Simulation Details</h3></caption>" + bodySimulationDetails.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px outset Black; margin: 0;'><table width = '80%' border ='0' style='margin: 0px 0px 0px 50px;'>" + bodyArmCycleSummaryDetails.ToString() + "</table></div></div><br/><div class='footer' ><table width = '100%' border ='0'><tr><td font size='2'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>" + timeNow + "</b> </td><td></td><td font size='2' width = '53%'>Distributed Exclusively by Northwind Molding, Inc., USA – Spinline Ltd, UK </td></tr></table></div> </body></html>";
-
-            return vr2;
+            return "<!DOCTYPE html><html lang=\"en\"><head/> <title>SimulationReport</title> <meta name=\"viewport\" content=\"width=device-width, initial-scale=1\"><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /><link href=\"//fonts.googleapis.com/css?family=Roboto\" rel=\"stylesheet\"><link href='//fonts.googleapis.com/css?family=Open+Sans:400,300,300italic,400italic,600,600italic,700,700italic,800,800italic' rel='stylesheet' type='text/css'> <style>body {font-size: 15px; font-family: Arial}.header img {float: left;width: 100px;height: 90px; margin: 0px 0px 0px 50px}.header h1 {position: relative;top: 18px;left: 30px; }</style></head><body> <div style='padding: 10px 10px 40px 10px; border-bottom: 2px solid Black; margin: 10px;' class='header'><img src='" + path + "'/><h1>RotoCycle Machine Simulation Summary</h1></div><div style='padding:10px 40px 10px;'><table width = '100%' border ='0'><tr><td><b>File Name</b>&nbsp;&nbsp;&nbsp;&nbsp; " + fileName + "</td><td><b>Machine Type</b> &nbsp;&nbsp;&nbsp;&nbsp;" + machineType + "</td></tr></table><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'>" + bodyArmCycleSettings.ToString() + "</table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><tr><td><b>Oven Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;  " + ovenDoor + "</td><td><b>Cooler Door Move(s) </b>&nbsp;&nbsp;&nbsp;&nbsp;" + coolerDoor + "</td><td><b>Arm Move(s)</b>&nbsp;&nbsp;&nbsp;&nbsp;" + armMove + "</td></tr></table></div><br><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption ><h3>Completed Cycles</h3></caption>" + bodyArmCycleSummary.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px solid Black; margin: 0;'><table width = '100%' border ='0'><caption><h3>Simulation Details</h3></caption>" + bodySimulationDetails.ToString() + "</table></div><br/><div style='padding: 10px; border: 2px outset Black; margin: 0;'><table width = '80%' border ='0' style='margin: 0px 0px 0px 50px;'>" + bodyArmCycleSummaryDetails.ToString() + "</table></div></div><br/><div class='footer' ><table width = '100%' border ='0'><tr><td font size='2'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>" + timeNow + "</b> </td><td></td><td font size='2' width = '53%'>Distributed Exclusively by Northwind Molding, Inc., USA – Spinline Ltd, UK </td></tr></table></div> </body></html>";
         }
         #endregion
     }

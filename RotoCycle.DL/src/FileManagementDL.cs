@@ -851,9 +851,8 @@ namespace RotoCycle.DL
             for (int i = 1; i <= 4; i++)
             {
                 ArmCycleSettings _acs = new ArmCycleSettings();
-                // The width works out to 30 bytes, the same as the part-name slot in the current
-                // layout.
-                sB = new byte[(temp + 30) - temp];
+                // The part-name slot is 30 bytes, the same as in the current layout.
+                sB = new byte[30];
                 Array.Copy(fileBytes, temp, sB, 0, sB.Length);
                 _acs.PartName = Encoding.UTF8.GetString(sB).Replace("\0", "");
 

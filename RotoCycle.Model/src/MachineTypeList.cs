@@ -35,8 +35,7 @@ namespace RotoCycle.Model
             MachineTypeList myList = new MachineTypeList();
             foreach (MachineType mt in this)
             {
-                MachineType mtToClone = mt;
-                myList.Add(mtToClone.Clone());
+                myList.Add(mt.Clone());
             }
             return myList;
         }

@@ -401,7 +401,7 @@ namespace RotoCycle.UI
 
                                     // Elapsed simulated hours. For example, k = 5400 shows "1.5".
                                     // The "#.##" format shows nothing when k is 0.
-                                    txtPercentStation.Text = (Module.k / (decimal)3600).ToString("#.##");
+                                    txtPercentStation.Text = (Module.k / 3600).ToString("#.##");
                                     break;
                                 case 16:
                                     dh.ACSL[Module.i].Record[dh.ACSL[Module.i].Cycle, Module.action[Module.i]] = dh.ACSL[Module.i].ArmData[16];

@@ -563,11 +563,11 @@ namespace RotoCycle.UI
                     // Arm 2 gets no first-cooler time and arm 1 gets no second-cooler time. Each
                     // arm then keeps one cooler input only.
                     case 6:
-                        g = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + 2.ToString());
+                        g = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm2");
 
                         if (g != null)
                         {
-                            t = TreeHelper.FindChild<TextBox>(g, "txtCooler1Arm" + 2.ToString());
+                            t = TreeHelper.FindChild<TextBox>(g, "txtCooler1Arm2");
                             if (t != null)
                             {
                                 t.Visibility = Visibility.Hidden;
@@ -575,11 +575,11 @@ namespace RotoCycle.UI
                             }
                         }
                         
-                        g = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + 1.ToString());
+                        g = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm1");
 
                         if (g != null)
                         {
-                            t = TreeHelper.FindChild<TextBox>(g, "txtCooler2Arm" + 1.ToString());
+                            t = TreeHelper.FindChild<TextBox>(g, "txtCooler2Arm1");
                             if (t != null)
                             {
                                 t.Visibility = Visibility.Hidden;

@@ -32,43 +32,31 @@ namespace RotoCycle.UI
             Array.Clear(dh.ACSL[1].ArmData, 0, dh.ACSL[1].ArmData.Length);
             Array.Clear(dh.ACSL[2].ArmData, 0, dh.ACSL[2].ArmData.Length);
             // ***************** Arm 1 ***************************   
-            var gridarm1 = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + 1.ToString());
-            if (gridarm1 != null)
+            var armGrid = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm1");
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var oven1 = TreeHelper.FindChild<TextBox>(pages, "txtOvenArm" + 1.ToString());
-                    if (oven1 != null)
-                        dh.ACSL[1].ArmData[1] = Convert.ToInt32(string.IsNullOrEmpty((oven1.Text)) ? "0" : oven1.Text) * 60;
-                }
+                var oven = TreeHelper.FindChild<TextBox>(armGrid, "txtOvenArm1");
+                if (oven != null)
+                    dh.ACSL[1].ArmData[1] = Convert.ToInt32(string.IsNullOrEmpty(oven.Text) ? "0" : oven.Text) * 60;
             }
             dh.ACSL[1].ArmData[2] = 0;
             // Door open and move times are added and kept in seconds without scaling.
             dh.ACSL[1].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
                               Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
 
-            if (gridarm1 != null)
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var cool20 = TreeHelper.FindChild<TextBox>(pages, "txtCooler1Arm" + 1.ToString());
-                    if (cool20 != null)
-                        dh.ACSL[1].ArmData[7] = Convert.ToInt32(string.IsNullOrEmpty((cool20.Text)) ? "0" : cool20.Text) * 60;
-                }
+                var cooler = TreeHelper.FindChild<TextBox>(armGrid, "txtCooler1Arm1");
+                if (cooler != null)
+                    dh.ACSL[1].ArmData[7] = Convert.ToInt32(string.IsNullOrEmpty(cooler.Text) ? "0" : cooler.Text) * 60;
             }
             dh.ACSL[1].ArmData[8] = 0;
 
-            if (gridarm1 != null)
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var demold1 = TreeHelper.FindChild<TextBox>(pages, "txtDemoldingArm" + 1.ToString());
-                    if (demold1 != null)
-                        dh.ACSL[1].ArmData[13] = Convert.ToInt32(string.IsNullOrEmpty((demold1.Text)) ? "0" : demold1.Text) * 60;
-                }
+                var demold = TreeHelper.FindChild<TextBox>(armGrid, "txtDemoldingArm1");
+                if (demold != null)
+                    dh.ACSL[1].ArmData[13] = Convert.ToInt32(string.IsNullOrEmpty(demold.Text) ? "0" : demold.Text) * 60;
             }
             dh.ACSL[1].ArmData[14] = 0;
             dh.ACSL[1].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
@@ -79,42 +67,30 @@ namespace RotoCycle.UI
             Module.tcurrent[1] = 0;
 
             // ***************** Arm 2 ***************************   
-            gridarm1 = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + 2.ToString());
-            if (gridarm1 != null)
+            armGrid = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm2");
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var oven2 = TreeHelper.FindChild<TextBox>(pages, "txtOvenArm" + 2.ToString());
-                    if (oven2 != null)
-                        dh.ACSL[2].ArmData[1] = Convert.ToInt32(string.IsNullOrEmpty((oven2.Text)) ? "0" : oven2.Text) * 60;
-                }
+                var oven = TreeHelper.FindChild<TextBox>(armGrid, "txtOvenArm2");
+                if (oven != null)
+                    dh.ACSL[2].ArmData[1] = Convert.ToInt32(string.IsNullOrEmpty(oven.Text) ? "0" : oven.Text) * 60;
             }
             dh.ACSL[2].ArmData[2] = 0;
             dh.ACSL[2].ArmData[3] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
                               Convert.ToInt32(string.IsNullOrEmpty((txtArmMoveTime.Text)) ? "0" : txtArmMoveTime.Text);
 
-            if (gridarm1 != null)
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var cool20 = TreeHelper.FindChild<TextBox>(pages, "txtCooler2Arm" + 2.ToString());
-                    if (cool20 != null)
-                        dh.ACSL[2].ArmData[7] = Convert.ToInt32(string.IsNullOrEmpty((cool20.Text)) ? "0" : cool20.Text) * 60;
-                }
+                var cooler = TreeHelper.FindChild<TextBox>(armGrid, "txtCooler2Arm2");
+                if (cooler != null)
+                    dh.ACSL[2].ArmData[7] = Convert.ToInt32(string.IsNullOrEmpty(cooler.Text) ? "0" : cooler.Text) * 60;
             }
             dh.ACSL[2].ArmData[8] = 0;
 
-            if (gridarm1 != null)
+            if (armGrid != null)
             {
-                var pages = gridarm1;
-                if (pages != null)
-                {
-                    var demold1 = TreeHelper.FindChild<TextBox>(pages, "txtDemoldingArm" + 2.ToString());
-                    if (demold1 != null)
-                        dh.ACSL[2].ArmData[13] = Convert.ToInt32(string.IsNullOrEmpty((demold1.Text)) ? "0" : demold1.Text) * 60;
-                }
+                var demold = TreeHelper.FindChild<TextBox>(armGrid, "txtDemoldingArm2");
+                if (demold != null)
+                    dh.ACSL[2].ArmData[13] = Convert.ToInt32(string.IsNullOrEmpty(demold.Text) ? "0" : demold.Text) * 60;
             }
             dh.ACSL[2].ArmData[14] = 0;
             dh.ACSL[2].ArmData[15] = Convert.ToInt32(string.IsNullOrEmpty((txtOvenDoorOpenClose.Text)) ? "0" : txtOvenDoorOpenClose.Text) +
@@ -275,27 +251,27 @@ namespace RotoCycle.UI
 
                     for (int i = 1; i <= MTL[dh.MT.TypeNumber].NumberArm; i++)
                     {
-                        gridarm1 = TreeHelper.FindChild<Grid>(grdCompletedCyclesSummary, "grdHoursArm" + i.ToString());
-                        if (gridarm1 != null)
+                        armGrid = TreeHelper.FindChild<Grid>(grdCompletedCyclesSummary, "grdHoursArm" + i.ToString());
+                        if (armGrid != null)
                         {
-                            var struk0 = TreeHelper.FindChild<TextBox>(gridarm1, "txt8HoursArm" + i.ToString());
+                            var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt8HoursArm" + i.ToString());
                             if (struk0 != null)
                                 struk0.Text = totals[i, 1].ToString();
                         }
                         if (j >= 2)
                         {
-                            if (gridarm1 != null)
+                            if (armGrid != null)
                             {
-                                var struk0 = TreeHelper.FindChild<TextBox>(gridarm1, "txt12HoursArm" + i.ToString());
+                                var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt12HoursArm" + i.ToString());
                                 if (struk0 != null)
                                     struk0.Text = totals[i, 2].ToString();
                             }
                         }
                         if (j >= 3)
                         {
-                            if (gridarm1 != null)
+                            if (armGrid != null)
                             {
-                                var struk0 = TreeHelper.FindChild<TextBox>(gridarm1, "txt24HoursArm" + i.ToString());
+                                var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt24HoursArm" + i.ToString());
                                 if (struk0 != null)
                                     struk0.Text = totals[i, 3].ToString();
                             }

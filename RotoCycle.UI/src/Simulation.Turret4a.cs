@@ -34,7 +34,7 @@ namespace RotoCycle.UI
                     // ArmData is cleared first, so any station whose Elements flag is not "1"
                     // keeps a duration of 0 and is passed straight through.
                     Array.Clear(dh.ACSL[i].ArmData, 0, dh.ACSL[i].ArmData.Length);
-                    Grid grdTbmArm = (Grid)TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + i.ToString());
+                    Grid grdTbmArm = TreeHelper.FindChild<Grid>(grdArmCycleSettings, "Arm" + i.ToString());
                     // Elements is read as a flag string, with position 1 for the oven, 7 for
                     // cooler 1, 10 for cooler 2 and 13 for demoulding. It must be at least 14
                     // characters long or Substring throws.
@@ -42,7 +42,7 @@ namespace RotoCycle.UI
                     {
                         if (grdTbmArm != null)
                         {
-                            TextBox txtOven = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txtOvenArm" + i.ToString());
+                            TextBox txtOven = TreeHelper.FindChild<TextBox>(grdTbmArm, "txtOvenArm" + i.ToString());
                             // The station text boxes hold minutes and are converted to seconds
                             // here. Text that is not an integer makes Convert throw, and the catch
                             // below then ends the whole run.
@@ -57,7 +57,7 @@ namespace RotoCycle.UI
                     {
                         if (grdTbmArm != null)
                         {
-                            TextBox txtBuffer = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txtCooler1Arm" + i.ToString());
+                            TextBox txtBuffer = TreeHelper.FindChild<TextBox>(grdTbmArm, "txtCooler1Arm" + i.ToString());
                             if (txtBuffer != null) dh.ACSL[i].ArmData[7] = Convert.ToInt32(string.IsNullOrEmpty(txtBuffer.Text) ? "0" : txtBuffer.Text) * 60;
                         }
                         dh.ACSL[i].ArmData[8] = 0;
@@ -67,7 +67,7 @@ namespace RotoCycle.UI
                     {
                         if (grdTbmArm != null)
                         {
-                            TextBox txtBuffer = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txtCooler2Arm" + i.ToString());
+                            TextBox txtBuffer = TreeHelper.FindChild<TextBox>(grdTbmArm, "txtCooler2Arm" + i.ToString());
                             if (txtBuffer != null) dh.ACSL[i].ArmData[10] = Convert.ToInt32(string.IsNullOrEmpty(txtBuffer.Text) ? "0" : txtBuffer.Text) * 60;
                         }
                         dh.ACSL[i].ArmData[11] = 0;
@@ -78,7 +78,7 @@ namespace RotoCycle.UI
                     {
                         if (grdTbmArm != null)
                         {
-                            TextBox txtBuffer = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txtDemoldingArm" + i.ToString());
+                            TextBox txtBuffer = TreeHelper.FindChild<TextBox>(grdTbmArm, "txtDemoldingArm" + i.ToString());
                             if (txtBuffer != null) dh.ACSL[i].ArmData[13] = Convert.ToInt32(string.IsNullOrEmpty(txtBuffer.Text) ? "0" : txtBuffer.Text) * 60;
                         }
                         dh.ACSL[i].ArmData[14] = 0;
@@ -315,17 +315,17 @@ namespace RotoCycle.UI
                         }
                         for (int arm = 1; arm <= MTL[dh.MT.TypeNumber].NumberArm; ++arm)
                         {
-                            Grid grdTbmArm = (Grid)TreeHelper.FindChild<Grid>(grdCompletedCyclesSummary, "grdHoursArm" + arm.ToString());
+                            Grid grdTbmArm = TreeHelper.FindChild<Grid>(grdCompletedCyclesSummary, "grdHoursArm" + arm.ToString());
                             if (grdTbmArm != null)
                             {
-                                TextBox txt8HoursArm = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txt8HoursArm" + arm.ToString());
+                                TextBox txt8HoursArm = TreeHelper.FindChild<TextBox>(grdTbmArm, "txt8HoursArm" + arm.ToString());
                                 if (txt8HoursArm != null) txt8HoursArm.Text = totals[arm, 1].ToString();
                             }
                             if (periodset >= 2)
                             {
                                 if (grdTbmArm != null)
                                 {
-                                    TextBox txt12HoursArm = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txt12HoursArm" + arm.ToString());
+                                    TextBox txt12HoursArm = TreeHelper.FindChild<TextBox>(grdTbmArm, "txt12HoursArm" + arm.ToString());
                                     if (txt12HoursArm != null) txt12HoursArm.Text = totals[arm, 2].ToString();
                                 }
                             }
@@ -333,7 +333,7 @@ namespace RotoCycle.UI
                             {
                                 if (grdTbmArm != null)
                                 {
-                                    TextBox txt24HoursArm = (TextBox)TreeHelper.FindChild<TextBox>(grdTbmArm, "txt24HoursArm" + arm.ToString());
+                                    TextBox txt24HoursArm = TreeHelper.FindChild<TextBox>(grdTbmArm, "txt24HoursArm" + arm.ToString());
                                     if (txt24HoursArm != null) txt24HoursArm.Text = totals[arm, 3].ToString();
                                 }
                             }

@@ -114,7 +114,7 @@ namespace RotoCycle.UI
 
                 // k is a decimal so that repeatedly adding tstep does not drift over runs as long
                 // as five days. The loop includes Period itself.
-                for (k = 0; k <= (decimal)Period; k += (decimal)tstep)
+                for (k = 0; k <= Period; k += tstep)
                 {
                     for (i = 1; i <= MTL[dh.MT.TypeNumber].NumberArm; i++)
                     {
@@ -291,10 +291,10 @@ namespace RotoCycle.UI
 
                                     //--CtcList
                                     for (int j = 1; j <= 6; j++)
-                                        CTC[j-1].ActionValue = (100 * (e[j] / (double)(double)k));
+                                        CTC[j-1].ActionValue = (100 * (e[j] / (double)k));
                                     //--CtcList
                                     // display machine hours that is being runned
-                                    txtPercentStation.Text = ((decimal)k / (decimal)3600).ToString("#.##");
+                                    txtPercentStation.Text = (k / 3600).ToString("#.##");
                                     break;
                             }
                         }

@@ -104,7 +104,7 @@ namespace RotoCycle.UI
                 i = 3600 * 8; k = 1;
                 Array.Clear(totals, 0, totals.Length);
                 /**********Monitoring cycles according to simulation time Stations(int)************/
-                for (Module.k = 0; Module.k <= (decimal)Period; Module.k = Module.k + (decimal)tstep)
+                for (Module.k = 0; Module.k <= Period; Module.k = Module.k + tstep)
                 {
                     for (Module.i = 1; Module.i <= MTL[dh.MT.TypeNumber].NumberArm; Module.i++)
                     {
