@@ -197,7 +197,7 @@ namespace RotoCycle.UI
                 long[] sumrecord = { 0, 0, 0, 0, 0, 0, 0 };
                 // The first period ends at 28800 s, which is 8 hours. Later boundaries come from
                 // Module.periodset.
-                long tperiodend = 28800; int periodindex = 1;
+                long tperiodend = Module.periodset[1]; int periodindex = 1;
                 // totals is indexed [arm, period], with periods 1 to 4 feeding the 8 h, 12 h, 24 h
                 // and 5-day figures.
                 totals = new int[5, 5];

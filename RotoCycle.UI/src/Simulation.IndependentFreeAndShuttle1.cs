@@ -273,7 +273,7 @@ namespace RotoCycle.UI
             Array.Clear(counter, 0, counter.Length);
             // 28800 s is the first 8-hour reporting boundary. Later boundaries come from
             // Module.periodset.
-            long j = 28800;
+            long j = Module.periodset[1];
             var k = 1;
             Array.Clear(totals, 0, totals.Length);
             for (var t = 0; t <= Period; t += tstep)

@@ -110,7 +110,7 @@ namespace RotoCycle.UI
             for (int i = 1; i <= MTL[dh.MT.TypeNumber].NumberArm; i++)
                 Module.startpos[i] = Module.action[i];
             Array.Clear(t, 0, t.Length);
-            long p = 28800;
+            long p = Module.periodset[1];
             int j = 1;
             Array.Clear(totals, 0, totals.Length);
 

@@ -101,7 +101,7 @@ namespace RotoCycle.UI
 
                 // The first reading mark is 8 hours in seconds, which is 28800. Later marks come
                 // from Module.periodset.
-                long i = 60 * 60 * 8;
+                long i = Module.periodset[1];
                 int j = 1;
                 Array.Clear(totals, 0, totals.Length);
                 // The loop includes k == Period, so the last step runs at the end time itself.

@@ -100,8 +100,8 @@ namespace RotoCycle.UI
                 Array.Clear(actiontotal, 0, actiontotal.Length);
 
                 // The first cycle-count threshold is 8 hours, expressed in seconds.
-                long period = 8 * 3600;
-                int periodset = 1;
+                long periodEnd = Module.periodset[1];
+                int periodindex = 1;
                 Array.Clear(totals, 0, totals.Length);
 
                 for (Module.k = 0; Module.k <= Period; Module.k = Module.k + tstep)
@@ -294,11 +294,11 @@ namespace RotoCycle.UI
                     }
 
                     // Cycle counter
-                    if (Module.k > period)
+                    if (Module.k > periodEnd)
                     {
                         for (int arm = 1; arm <= MTL[dh.MT.TypeNumber].NumberArm; ++arm)
                         {
-                            totals[arm, periodset] = 0;
+                            totals[arm, periodindex] = 0;
                             for (int k = 1; k <= dh.ACSL[arm].Cycle; ++k)
                             {
                                 // A cycle is counted as finished only if its recorded oven time
@@ -309,7 +309,7 @@ namespace RotoCycle.UI
                                 if (dh.ACSL[arm].Record[k, 1] >= dh.ACSL[arm].ArmData[1])
                                 {
                                     if (dh.ACSL[arm].Record[k, 13] >= dh.ACSL[arm].ArmData[13]) // In demold
-                                        totals[arm, periodset] = totals[arm, periodset] + 1;
+                                        totals[arm, periodindex] = totals[arm, periodindex] + 1;
                                 }
                             }
                         }
@@ -321,7 +321,7 @@ namespace RotoCycle.UI
                                 TextBox txt8HoursArm = TreeHelper.FindChild<TextBox>(grdTbmArm, "txt8HoursArm" + arm.ToString());
                                 if (txt8HoursArm != null) txt8HoursArm.Text = totals[arm, 1].ToString();
                             }
-                            if (periodset >= 2)
+                            if (periodindex >= 2)
                             {
                                 if (grdTbmArm != null)
                                 {
@@ -329,7 +329,7 @@ namespace RotoCycle.UI
                                     if (txt12HoursArm != null) txt12HoursArm.Text = totals[arm, 2].ToString();
                                 }
                             }
-                            if (periodset >= 3)
+                            if (periodindex >= 3)
                             {
                                 if (grdTbmArm != null)
                                 {
@@ -338,25 +338,25 @@ namespace RotoCycle.UI
                                 }
                             }
                         }
-                        if (periodset < 4) periodset++;
-                        // The next threshold comes from Module.periodset. periodset stops at 4, so
-                        // after the last threshold the counts above are recalculated on every
-                        // later step.
-                        period = Module.periodset[periodset];
+                        if (periodindex < 4) periodindex++;
+                        // The next threshold comes from Module.periodset. periodindex stops at
+                        // 4, so after the last threshold the counts above are recalculated on
+                        // every later step.
+                        periodEnd = Module.periodset[periodindex];
                     }
                 }
                 // Period 5 days
                 for (int arm = 1; arm <= MTL[dh.MT.TypeNumber].NumberArm; ++arm)
                 {
-                    // After the loop, periodset is 4 if every threshold was passed. This stores
+                    // After the loop, periodindex is 4 if every threshold was passed. This stores
                     // the count for the full run in the 5-day column.
-                    totals[arm, periodset] = 0;
+                    totals[arm, periodindex] = 0;
                     for (int k = 1; k <= dh.ACSL[arm].Cycle; ++k)
                     {
                         if (dh.ACSL[arm].Record[k, 1] >= dh.ACSL[arm].ArmData[1])
                         {
                             if (dh.ACSL[arm].Record[k, 13] >= dh.ACSL[arm].ArmData[13])
-                                totals[arm, periodset] = totals[arm, periodset] + 1;
+                                totals[arm, periodindex] = totals[arm, periodindex] + 1;
                         }
                     }
                 }

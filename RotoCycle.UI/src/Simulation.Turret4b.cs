@@ -106,7 +106,7 @@ namespace RotoCycle.UI
 
                 // ******** main program *********
                 Array.Clear(e, 0, e.Length);
-                long periodEnd = 60 * 60 * 8;
+                long periodEnd = periodset[1];
                 int p = 1;
                 
                 Array.Clear(totals, 0, totals.Length);

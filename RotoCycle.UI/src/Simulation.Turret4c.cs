@@ -101,7 +101,7 @@ namespace RotoCycle.UI
 
                 Array.Clear(Delays, 0, Delays.Length);
                 //Set counters
-                i = 3600 * 8; k = 1;
+                i = Module.periodset[1]; k = 1;
                 Array.Clear(totals, 0, totals.Length);
                 /**********Monitoring cycles according to simulation time Stations(int)************/
                 for (Module.k = 0; Module.k <= Period; Module.k = Module.k + tstep)

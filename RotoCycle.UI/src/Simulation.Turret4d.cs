@@ -121,7 +121,7 @@ namespace RotoCycle.UI
                 Array.Clear(k, 0, k.Length);
                 // The first totals boundary is 28800 seconds, which is 8 hours. Later boundaries
                 // come from Module.periodset.
-                long n = 28800;
+                long n = Module.periodset[1];
                 int p = 1;
                 // Columns are periods 1 to 4 and rows are arms. Index 0 of each is unused.
                 Array.Clear(totals, 0, totals.Length);
