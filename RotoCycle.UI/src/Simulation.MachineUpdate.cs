@@ -123,7 +123,7 @@ namespace RotoCycle.UI
         {
             try
             {
-                RemoveThisMethodAfterAllFormsWorked();
+                EnableShowDetails();
                 // ClearAllControls first makes every arm grid and input visible.
                 // ChangeCycleSettingAppearance below then hides what this type does not use.
                 // Swapping these two calls would leave every input visible.

@@ -191,9 +191,9 @@ namespace RotoCycle.UI
             }
         }
         #endregion
-        #region RemoveThisMethod
+        #region EnableShowDetails
 
-        private void RemoveThisMethodAfterAllFormsWorked()
+        private void EnableShowDetails()
         {
             btnShowDetails.IsEnabled = true;
 

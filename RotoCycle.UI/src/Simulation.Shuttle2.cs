@@ -254,26 +254,26 @@ namespace RotoCycle.UI
                         armGrid = TreeHelper.FindChild<Grid>(grdCompletedCyclesSummary, "grdHoursArm" + i.ToString());
                         if (armGrid != null)
                         {
-                            var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt8HoursArm" + i.ToString());
-                            if (struk0 != null)
-                                struk0.Text = totals[i, 1].ToString();
+                            var txtHours = TreeHelper.FindChild<TextBox>(armGrid, "txt8HoursArm" + i.ToString());
+                            if (txtHours != null)
+                                txtHours.Text = totals[i, 1].ToString();
                         }
                         if (j >= 2)
                         {
                             if (armGrid != null)
                             {
-                                var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt12HoursArm" + i.ToString());
-                                if (struk0 != null)
-                                    struk0.Text = totals[i, 2].ToString();
+                                var txtHours = TreeHelper.FindChild<TextBox>(armGrid, "txt12HoursArm" + i.ToString());
+                                if (txtHours != null)
+                                    txtHours.Text = totals[i, 2].ToString();
                             }
                         }
                         if (j >= 3)
                         {
                             if (armGrid != null)
                             {
-                                var struk0 = TreeHelper.FindChild<TextBox>(armGrid, "txt24HoursArm" + i.ToString());
-                                if (struk0 != null)
-                                    struk0.Text = totals[i, 3].ToString();
+                                var txtHours = TreeHelper.FindChild<TextBox>(armGrid, "txt24HoursArm" + i.ToString());
+                                if (txtHours != null)
+                                    txtHours.Text = totals[i, 3].ToString();
                             }
                         }
                     }

@@ -105,7 +105,7 @@ namespace RotoCycle.UI
                 Period = 8 * 3600;
                 ChangeCyclesSummaryAppearance();
                 UpdateChartSource();
-                RemoveThisMethodAfterAllFormsWorked();
+                EnableShowDetails();
 
                 // ####################### Finally ########################################
 

@@ -440,7 +440,7 @@ namespace RotoCycle.UI
     /// or oven-full steps in any of the listed languages, otherwise a horizontal dark blue
     /// gradient.
     /// </summary>
-    public class ForgroundColorConverter : System.Windows.Data.IValueConverter
+    public class BackgroundColorConverter : System.Windows.Data.IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

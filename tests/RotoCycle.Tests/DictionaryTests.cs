@@ -40,13 +40,13 @@ namespace RotoCycle.Tests
         }
 
         // The details grid highlights a row whose description holds one of the phrases that
-        // ForgroundColorConverter looks for, so each held-up and oven-full text must hold one.
+        // BackgroundColorConverter looks for, so each held-up and oven-full text must hold one.
         [Fact]
         public void HeldUpAndOvenFullTextsHoldAPhraseTheDetailsGridHighlights()
         {
             string ui = UiFolder();
             string converter = File.ReadAllText(Path.Combine(ui, "src", "SimulationDetails.xaml.cs"));
-            converter = converter.Substring(converter.IndexOf("class ForgroundColorConverter"));
+            converter = converter.Substring(converter.IndexOf("class BackgroundColorConverter"));
             converter = converter.Substring(0, converter.IndexOf("ConvertBack"));
             string[] phrases = Regex.Matches(converter, "Contains\\(\"([^\"]+)\"\\.ToLower").Cast<Match>()
                 .Select(m => m.Groups[1].Value.ToLower()).ToArray();
